@@ -1,0 +1,25 @@
+/*
+ * Tints the assigned image red, cyan or green to show cloud-save error, progress or success.
+ */
+using UnityEngine;
+using UnityEngine.UI;
+
+public class CloudSaveIndicator : MonoBehaviour
+{
+	public Image image;
+
+	public void IndicateError()
+	{
+		image.color = Color.red;
+	}
+
+	public void IndicateProgress()
+	{
+		image.color = Color.cyan;
+	}
+
+	public void IndicateSuccess()
+	{
+		image.color = Color.green;
+	}
+}

@@ -1,0 +1,9 @@
+/*
+ * Declares an iOS permissions class that has no members.
+ */
+using UnityEngine;
+
+public class IosPermissions
+{
+    
+}

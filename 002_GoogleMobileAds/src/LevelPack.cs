@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class LevelPack : MonoBehaviour
+{
+    public string packName;
+
+    public string[] levelResources;
+}

@@ -1,0 +1,7 @@
+using System;
+
+public static class RandomFloatRange {
+    public static float Next(this Random random, float minValue, float maxValue) {
+        return (float)random.NextDouble() * (maxValue - minValue) + minValue;
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class TerrainObjectController : MonoBehaviour
+{
+    //==========DATA==========
+
+    //==========FUNCTIONS==========
+}
