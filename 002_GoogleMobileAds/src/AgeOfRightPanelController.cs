@@ -21,7 +21,7 @@ public class AgeOfRightPanelController : MenuPanel
 
 	public void UpdateTextByChannel()
 	{
-		bool isM4399 = InteractiveManager.Instance.GetChannelID().Equals("m4399") ;
+		bool isM4399 = Plugin_Miririo.Instance.GetChannelID().Equals("m4399") ;
 
 		TextM4399.SetActive(isM4399) ;
 		TextTaptap.SetActive(!isM4399) ;

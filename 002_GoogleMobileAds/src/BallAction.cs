@@ -8,7 +8,7 @@ public struct BallAction
 	public BallActionType action;
 	public int beatIndex;
 
-	public BallAction(BallActionType action, int beatIndex)
+	public BallAction(BallActionType action, int beatIndex = 0)
 	{
 		this.action = action;
 		this.beatIndex = beatIndex;

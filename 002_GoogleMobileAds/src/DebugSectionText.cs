@@ -11,7 +11,7 @@ public class DebugSectionText : MonoBehaviour {
 	public Text text;
 
 	void Update () {
-		if (GameController.Instance != null && GameController.Instance.state != GameController.GameState.NOT_STARTED)
+		if (GameController.Instance != null && GameController.Instance.state != GameState.Uninitialized)
 		{
 			if (GameController.Instance.IsDailyChallenge)
 			{

@@ -6,7 +6,7 @@ using UnityEngine;
 
 public static class EnabledPlatformType
 {
-	public static bool ValidPlatform (EnabledPlatformTypes platform)
+	public static bool ValidPlatform (this EnabledPlatformTypes platform)
 	{
 		EnabledPlatformTypes? activePlatform = (EnabledPlatformTypes)PlatformChecker.PlatformType.Value; 
 		// True when the enum value, cast to RuntimePlatform, matches the running platform and the

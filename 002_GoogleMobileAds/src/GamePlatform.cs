@@ -53,7 +53,7 @@ public abstract class GamePlatform
 
   public abstract void SubmitScore(string leaderboardName, long score, Action<AsyncResult> result);
 
-  public abstract void UnlockAchievent(string achievementName, Action<AsyncResult> result);
+  public abstract void UnlockAchievent(string achievementName, Action<AsyncResult> result = null);
 
   public abstract void RevealAchievement(string achievementName);
 

@@ -7,8 +7,8 @@ public class InteractiveManagerTest : MonoBehaviour {
     void Start () {
         if (mIsDebug)
         {
-            InteractiveManager.Instance.BuDan("coin1000") ;
-            InteractiveManager.isLogin   =   true ;
+            Plugin_Miririo.Instance.BuDan("coin1000") ;
+            Plugin_Miririo.isLogin   =   true ;
             Debug.Log("############################################     InteractiveManagerTest   设置补单ok")  ;
         }
     }

@@ -22,7 +22,7 @@ public class InternetChecker : MonoBehaviour {
         connectionResult = result;
         IPAddress[] addresslist = null;
         try {
-            addresslist = Dns.GetHostAddresses("example.com");
+            addresslist = Dns.GetHostAddresses(Environment.GetEnvironmentVariable("INTERNET_CHECK_HOST") ?? "example.com");
         } catch (Exception e) {
             connectionResult(false);
             connectionResult = (a) => {};

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class PlayStatsController : MonoBehaviour {
+public partial class PlayStatsController : MonoBehaviour {
     [HideInInspector]
     public PlayStats playStats;
     [HideInInspector]

@@ -551,4 +551,11 @@ public class SaveManager : MonoBehaviour
 		saveDatabase.SaveData.Player.freeCheckpointsPurchased = granted;
 		saveDatabase.Save ();
 	}
+	/// <summary>
+	/// Records the product named by the key as "purchased" (the value the channel SDK's callbacks
+	/// give) by granting it as the store does for a paid purchase (Plugin_Miririo.Granted).
+	/// </summary>
+	public void SetValuesAndKey(string key, string value) {
+		Plugin_Miririo.Granted(key);
+	}
 }

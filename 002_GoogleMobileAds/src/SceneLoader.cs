@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 public class SceneLoader : MonoBehaviour {
 
-    const int loadingScene = 2;
+    const int loadingScene = (int)Scenes.Loading;
     Hashtable levelData;
     bool withLoadingScreen;
     int levelToLoad;

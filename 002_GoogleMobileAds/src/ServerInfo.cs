@@ -5,7 +5,7 @@ public class ServerInfo : MonoBehaviour {
   
     void Awake () {
       
-        if (InteractiveManager.Instance.GetChannelID() == "xiaomi")
+        if (Plugin_Miririo.Instance.GetChannelID() == "xiaomi")
         {
             gameObject.SetActive(false);
         }

@@ -77,8 +77,21 @@ public class StoreItem : MonoBehaviour, ISelectHandler
 
     public void Exchange()
     {
+        _instance = this;
         Plugin_Miririo.Exchange();
     }
+
+    /// <summary>
+    /// The item whose redeem (Exchange) was asked last; the SDK's redeem answer grants through it,
+    /// the same as a paid purchase of the product (Plugin_Miririo.Granted).
+    /// </summary>
+    public static StoreItem _instance;
+    public void BuyShieldForeverSuccess() { Plugin_Miririo.Granted("shieldForever"); }
+    public void BuyOpenAllMapSuccess() { Plugin_Miririo.Granted("openAllMap"); }
+    public void Buy1000Success() { Plugin_Miririo.Granted("coin1000"); }
+    public void BuyFreePointSuccess() { Plugin_Miririo.Granted("FreePoint"); }
+    public void Buy51PACKgiftSuccess() { Plugin_Miririo.Granted("GiftPack51"); }
+    public void BuyZongziSkinSuccess() { Plugin_Miririo.Granted("ZongZiSkin"); }
 
     public void ButtonShieldForever()
     {

@@ -103,7 +103,7 @@ public class Unity_QQ : MonoBehaviour {
                 Debug.Log("有未发放的道具");
                 for (int i = 0; i < obj.PurchaseItems.Count; i++)
                 {
-                    PurchaseItem item = obj.PurchaseItems[i];
+                    WanBaPurchaseItem item = obj.PurchaseItems[i];
                     int itemId = item.itemId;
 
                 }

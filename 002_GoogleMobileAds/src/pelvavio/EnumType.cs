@@ -1,3 +1,4 @@
+global using Difficulties = DailyChallengeDifficulty;
 /// <summary>
 /// Fixes the game's shared vocabulary as enums and interfaces, with no behavior of its own. Many
 /// enums carry explicit numbers, so those numbers, not the order of declaration, are what an int
@@ -25,9 +26,12 @@ public enum GameState
     FinishedSuccess,
     FinishedFailed,
     Paused,
+    // The same state under the names CameraController and BackgroundShaderController use.
+    None = Uninitialized,
+    MainMenu = Uninitialized,
 }
 /// <summary>
-/// Values are explicit and not contiguous (0, 8, 11 and the negatives -1 and -100), so the members
+/// Values are explicit and not contiguous (0, 2, 8, 11 and the negatives -1 and -100), so the members
 /// can't be walked as a range or combined as bit flags; compare them by equality.
 /// </summary>
 public enum EnabledPlatformTypes
@@ -37,6 +41,8 @@ public enum EnabledPlatformTypes
     IOS = 8,
     ANDROID = 11,
     ANDROID_TV = -100,
+    // RuntimePlatform.WindowsPlayer, as the other members follow RuntimePlatform's numbers.
+    WINDOWS = 2,
 }
 public enum MusicSelectState
 {
@@ -49,6 +55,8 @@ public enum MusicSelectState
 /// </summary>
 public enum VoiceType
 {
+    // The voice maker's type before a voice button is chosen (VoicemakerController); no clip of its own.
+    Salute = 0,
     BallKilled = 1,
     BallBorn = 2,
     Jump001 = 40,
@@ -76,6 +84,9 @@ public enum InputEventType
     HoldDown,
     HoldUp,
     Back,
+    // A press and a release under the names TutorialController and GameController use.
+    ButtonDown = Jump,
+    TapUp = HoldUp,
 }
 public enum LaneType
 {
@@ -98,10 +109,19 @@ public enum Scenes
     EditorMenu,
     TerrainEditor,
     RandomMenu,
+    // Ingame under the name MainMenuGui uses.
+    Game = Ingame,
 }
 /// <summary>
-/// Explicit values 0 to 18 leave no gaps, so a stored tile number casts straight back, and any
-/// number above 18 is not a defined member. Empty at 0 is what a freshly allocated TileType array
+/// The Scenes build indices as the ints SceneLoader takes (GameController).
+/// </summary>
+public static class SceneNames
+{
+    public const int Game = (int)Scenes.Ingame, MainMenu = (int)Scenes.MainMenu, Editor = (int)Scenes.TerrainEditor, Daily = (int)Scenes.RandomMenu;
+}
+/// <summary>
+/// Explicit values 0 to 19 leave no gaps, so a stored tile number casts straight back, and any
+/// number above 19 is not a defined member. Empty at 0 is what a freshly allocated TileType array
 /// holds.
 /// </summary>
 public enum TileType
@@ -125,6 +145,7 @@ public enum TileType
     Checkpoint = 16,
     TubeEntrance = 17,
     Tube = 18,
+    Trigger = 19,
 }
 /// <summary>
 /// Values are grouped with gaps (1, 11–12, 20–33 and 913–918), so neighbouring members are not
@@ -232,6 +253,9 @@ public enum SoundType
     JumpUpD01 = 122, // C
     JumpUpD02 = 123, // D
     JumpUpD03 = 124, // E
+
+    // None under the name AudioEvents uses.
+    Default = None,
 }
 public enum LoopType
 {
@@ -248,6 +272,8 @@ public enum PickupType
 {
     Point = 0,
     Coin = 1,
+    // The star pickup (a Point) under the name AudioEvents uses.
+    Star = Point,
 }
 /// <summary>
 /// Stage01 to Stage27 take values 0 to 26, so stage number n maps to (Leaderboards)(n - 1); for
@@ -343,6 +369,146 @@ public enum QualityPreset
     Custom = 0,
     Low = 1,
     High = 2,
+}
+/// <summary>
+/// The balls. Names double as product names and are saved; Database casts an int to it, so the
+/// order stays. Default is the placeholder entry the character list skips.
+/// </summary>
+public enum CharacterId
+{
+    Default,
+    Ball,
+    Blob,
+    King,
+    Amigo,
+    Beat,
+    Cap,
+    Cool,
+    Cyclops,
+    Dana,
+    DarkBoy,
+    Devil,
+    Elvis,
+    Global,
+    Kitt,
+    Magic,
+    Marilyn,
+    Minion,
+    Nachos,
+    Octogon,
+    Octopus,
+    Droid,
+    Saturn,
+    Smurf,
+    Sponge,
+    Star,
+    T1000,
+    Zoe,
+    Thunderbolt,
+    Sweet,
+    Cat,
+    LittleGirl,
+    Panda,
+    Owl,
+    Ett,
+    Fox,
+}
+/// <summary>
+/// The keys of Database's colour table.
+/// </summary>
+public enum ColorType
+{
+    TileEasy,
+    TileMedium,
+    TileHard,
+    TileBonus,
+    TileNeutral,
+    FloatingNumberNormal,
+    FloatingNumberStar,
+    ButtonGreen,
+    ButtonGray,
+    ButtonYellow,
+    ButtonInactive,
+    ButtonVoiceMakerGray,
+    ButtonVoiceMakerRed,
+    ButtonVoiceMakerGreen,
+    ButtonVoiceMakerWhite,
+    TextVoiceMakerOrange,
+}
+/// <summary>
+/// Unselected (also named None, and the type Difficulties, by MainMenuGui) until the player picks
+/// the day's difficulty.
+/// </summary>
+public enum DailyChallengeDifficulty
+{
+    Unselected,
+    Easy,
+    Medium,
+    Hard,
+    None = Unselected,
+}
+public enum CloudSaveAutoSync
+{
+    Undecided,
+    On,
+    Off,
+}
+/// <summary>
+/// Names are the keys the game platform registers its achievement ids under.
+/// </summary>
+public enum Achievements
+{
+    TrialAndError,
+    AllShiny,
+    TheHiddenLevel,
+    ChallengeAccepted,
+    EasyAsAPie,
+    YouAreNotPrepared,
+    ThePathOfGlass,
+    PileOfGold,
+    EveryNookAndCranny,
+    CollectEmAll,
+    ThreeTimesTheCharm,
+    IDontGiveUp,
+    AlmostHadIt,
+    MissedSomething,
+}
+/// <summary>
+/// Ordered: a back button of Popup priority or higher acts while a popup is open.
+/// </summary>
+public enum BackPriority
+{
+    Normal,
+    Popup,
+}
+/// <summary>
+/// What the ball does to cross to the next tile; Reveal is a character's appearance.
+/// </summary>
+public enum BallActionType
+{
+    Step,
+    JumpForward,
+    JumpUp,
+    SpringNext,
+    SpringNow,
+    Slide,
+    Reveal,
+}
+/// <summary>
+/// The stages of the first pack (level numbers count from 0) that open a tutorial popup.
+/// </summary>
+public enum TutorialLevelNumbers
+{
+    BeforeStartGate = 0,
+    AfterStartGate = 1,
+}
+/// <summary>
+/// The tutorial popup sections those stages show, after the tutorial stages' own sections 1 to 4.
+/// </summary>
+public enum TutorialSectionNumber
+{
+    BeforeStartGate = 5,
+    AfterStartGate = 6,
 }
 /// <summary>
 /// Every callback parameter defaults to null, so an implementation must check each one before

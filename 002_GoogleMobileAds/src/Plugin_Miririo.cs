@@ -1,12 +1,20 @@
+/*
+ * The bridge to the channel SDK (the Java class com.dalbetra.game.MainActivity): sign-in, payment,
+ * redeem codes, ads, sharing, events and exit. The SDK answers by UnitySendMessage to the
+ * GameObject "InteractiveManager" (LoginCallBack, BuySuccess, purchaseFail, ExchangeSuccess,
+ * BuDan, ShowAdFinish, each with one string). A purchase started by Buy is answered through the
+ * statics WorkingPid, OnceSuccessful and OnceFailed, which StoreGui and ResultsGui poll and grant.
+ */
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using SmartLocalization;
 
-public class InteractiveManager : MonoBehaviour {
+public class Plugin_Miririo : MonoBehaviour {
 
     public static bool isLogin;
 
-    private static InteractiveManager pInstance;
+    private static Plugin_Miririo pInstance;
 
     public static AndroidJavaObject _plugin;
 
@@ -18,7 +26,7 @@ public class InteractiveManager : MonoBehaviour {
 
     System.Action<bool> _purchaseCallBack;
 
-    public static InteractiveManager Instance
+    public static Plugin_Miririo Instance
     {
         
 
@@ -26,13 +34,13 @@ public class InteractiveManager : MonoBehaviour {
         {
             if (pInstance == null)
             {
-                pInstance = FindObjectOfType<InteractiveManager>();
+                pInstance = FindObjectOfType<Plugin_Miririo>();
             }
 
             if (pInstance == null)
             {
                 GameObject _object = new GameObject("InteractiveManager");
-                pInstance = _object.AddComponent<InteractiveManager>();
+                pInstance = _object.AddComponent<Plugin_Miririo>();
             }
             
 
@@ -210,7 +218,7 @@ public class InteractiveManager : MonoBehaviour {
         }
     }
 
-    public void Exchange()
+    public static void Exchange()
     {
         _plugin.Call("Exchange");
         Debug.Log("android call exchange");
@@ -267,5 +275,99 @@ public class InteractiveManager : MonoBehaviour {
     {
         _plugin.Call("OppoMoreMarvellous");
         Debug.Log("android call GoOppoMoreGame");
+    }
+
+    /// <summary>
+    /// The product of the purchase under way; the SDK's answer sets OnceSuccessful or OnceFailed,
+    /// which the store screens clear when they grant or report it.
+    /// </summary>
+    public static string WorkingPid = string.Empty;
+    public static bool OnceSuccessful;
+    public static bool OnceFailed;
+    /// <summary>
+    /// Set when a redeem-code reward (Server_Miririo.reward_num coins) is ready for the store.
+    /// </summary>
+    public static bool OneExchange;
+
+    /// <summary>
+    /// The app's signature and the SIM key from the SDK; Server_Miririo starts only with both.
+    /// </summary>
+    public static string SaveAppMD5 = string.Empty;
+    public static string SimKey = string.Empty;
+
+    /// <summary>
+    /// Works on any instance (StoreItem news one): the answer goes to the GameObject's instance,
+    /// which the SDK calls back. Every caller passes true for the second argument.
+    /// </summary>
+    public void Buy(string pid, bool report)
+    {
+        WorkingPid = pid;
+        Instance.purchase(pid, delegate (bool success)
+        {
+            if (success) OnceSuccessful = true; else OnceFailed = true;
+        });
+    }
+
+    /// <summary>
+    /// Grants a product as a paid purchase of it would: the store screens' switch does the work.
+    /// </summary>
+    public static void Granted(string pid)
+    {
+        WorkingPid = pid;
+        OnceSuccessful = true;
+    }
+
+    /// <summary>
+    /// An interstitial ad, which the SDK may skip by its own pacing; the other shows it always.
+    /// </summary>
+    public void show_insert()
+    {
+        _plugin.Call("ads", false);
+    }
+
+    public void show_insert_awayls()
+    {
+        _plugin.Call("ads", true);
+    }
+
+    public void SharePNG(string path, bool timeline)
+    {
+        _plugin.Call("share", path, timeline);
+    }
+
+    /// <summary>
+    /// Through the SDK's exit (its own confirmation) when asked, else straight out.
+    /// </summary>
+    public void Exit(bool throughSdk)
+    {
+        if (throughSdk) Exit(); else Application.Quit();
+    }
+
+    public static void Event(string eventId, string label, string value = null)
+    {
+        Dictionary<string, string> parameters = new Dictionary<string, string> { { "label", label } };
+        if (value != null) parameters.Add("value", value);
+        AnalyticsManager.LogEvent(eventId, parameters);
+    }
+
+    /// <summary>
+    /// Coins or other items spent: what, how many, on what, and the balance left.
+    /// </summary>
+    public static void EventUseItem(string item, string amount, string usedFor, string balance)
+    {
+        AnalyticsManager.LogEvent("UseItem", new Dictionary<string, string> { { "item", item }, { "amount", amount }, { "usedFor", usedFor }, { "balance", balance } });
+    }
+
+    /// <summary>
+    /// Completes a purchase that was paid but not granted (BuDan names it), as at start-up.
+    /// </summary>
+    public static void checkpay()
+    {
+        if (buDanId != string.Empty) Instance.BuDan_1();
+    }
+
+    void SupplementPurchase()
+    {
+        checkpay();
     }
 }

@@ -1,0 +1,30 @@
+/*
+ * Stands in for FullSerializer's attributes: [fsObject] marks a saved type (with an optional version
+ * string), [fsProperty("name")] saves a member (also a non-public one) under the given JSON name.
+ */
+using System;
+
+namespace FullSerializer
+{
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Struct)]
+    public sealed class fsObjectAttribute : Attribute
+    {
+        public string VersionString;
+
+        public fsObjectAttribute(string versionString = null)
+        {
+            VersionString = versionString;
+        }
+    }
+
+    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
+    public sealed class fsPropertyAttribute : Attribute
+    {
+        public string Name;
+
+        public fsPropertyAttribute(string name = null)
+        {
+            Name = name;
+        }
+    }
+}

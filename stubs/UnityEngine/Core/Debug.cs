@@ -1,0 +1,32 @@
+// Stands in for Unity's Debug and UnityEngine.Assertions: log lines go to standard output, warnings and errors prefixed.
+using System;
+
+namespace UnityEngine
+{
+    public static class Debug
+    {
+        public static bool isDebugBuild { get { return false; } }
+        public static void Log(object message) { Console.WriteLine(message ?? "Null"); }
+        public static void LogWarning(object message) { Console.WriteLine("Warning: " + (message ?? "Null")); }
+        public static void LogError(object message) { Console.WriteLine("Error: " + (message ?? "Null")); }
+        // The exception and the game's frames (the reflection frames of the stand-in's calls left out).
+        public static void LogException(Exception exception)
+        {
+            string[] lines = exception.ToString().Split('\n');
+            Console.WriteLine("Exception: " + string.Join("\n", Array.FindAll(lines, l => !l.Contains("System.Reflection.") && !l.Contains("InvokeStub_"))));
+        }
+    }
+}
+
+namespace UnityEngine.Assertions
+{
+    public class AssertionException : Exception
+    {
+        public AssertionException(string message, string userMessage) : base(message + (userMessage == null ? "" : " " + userMessage)) { }
+    }
+
+    public static class Assert
+    {
+        public static void IsTrue(bool condition, string message = null) { if (!condition) throw new AssertionException("Value was False", message); }
+    }
+}
