@@ -192,17 +192,15 @@ public static class Build
     static object NewRef(Type t, string name, Transform parent, int depth, bool template)
     {
         bool prefab = name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0;
-        if (!prefab && typeof(MenuPanel).IsAssignableFrom(t)) return null;
-        if (!prefab && !template)
+        if (!prefab && !template && t.Assembly != typeof(Object).Assembly)
         {
             // A scene reference: the one object of that game type the builder made, if there is exactly one.
-            if (t.Assembly != typeof(Object).Assembly)
-            {
-                Component[] found = Made.Where(m => t.IsInstanceOfType(m)).ToArray();
-                if (found.Length == 1) return found[0];
-            }
+            Component[] found = Made.Where(m => t.IsInstanceOfType(m)).ToArray();
+            if (found.Length == 1) return found[0];
             if (IsSingleton(t)) return null;
         }
+        // Panels are the builders' to link.
+        if (!prefab && typeof(MenuPanel).IsAssignableFrom(t)) return null;
         if (t.IsAbstract || t.IsInterface) return null;
         if (prefab)
         {

@@ -49,6 +49,18 @@ public static class GameHost
         {
             return string.Empty;
         }
+        int reported = Engine.Exceptions.Count;
+        string answer = Run(words);
+        // What the game's code threw in the frames the command ran (the engine printed it and went on).
+        for (int i = reported; i < Engine.Exceptions.Count; i++)
+        {
+            answer += "\nerror in the game: " + Describe(Engine.Exceptions[i]);
+        }
+        return answer;
+    }
+
+    static string Run(string[] words)
+    {
         try
         {
             switch (words[0].ToLowerInvariant())
@@ -114,7 +126,6 @@ public static class GameHost
     static void Button(string name, bool down)
     {
         Engine.SetButton(name, down);
-        Engine.SetMouse(0, down);
         Engine.Step();
     }
 

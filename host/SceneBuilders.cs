@@ -62,7 +62,7 @@ public static class SceneBuilders
 
         main.levelSelectPanel = levelSelect;
         main.backButton = Back(main, "ButtonExitPressed", false);
-        Back(levelSelect, "ButtonBackToPreviousScreen", false);
+        Back(levelSelect, "ButtonOpenScreen", false, main);
         Back(store, "ButtonBackToPreviousScreen", false);
         Back(characters, "ButtonOpenScreenAndWaitAnimation", false, main);
         slotmachine.slotmachineCoinPopup = notEnoughCoins;
@@ -191,7 +191,13 @@ public static class SceneBuilders
     {
         Build.Begin();
         Build.Add<EventSystem>("EventSystem");
-        Build.Add<DailyChallengeSetupGui>();
+        Build.Add<DailyChallengeSetupGui>(set: d =>
+        {
+            // The sliders' inspector values: equal weights.
+            d.easySlider = Build.Part<Slider>(d, "easySlider", s => s.value = 1f);
+            d.mediumSlider = Build.Part<Slider>(d, "mediumSlider", s => s.value = 1f);
+            d.hardSlider = Build.Part<Slider>(d, "hardSlider", s => s.value = 1f);
+        });
         Build.End();
     }
 
