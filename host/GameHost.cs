@@ -26,7 +26,7 @@ public static class GameHost
         string data = persistentDataPath ?? Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH");
         if (string.IsNullOrEmpty(data))
         {
-            data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".giveitup2");
+            data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".game-data");
         }
         Directory.CreateDirectory(data);
         Engine.PersistentDataPath = data;

@@ -25,7 +25,7 @@ public static class SceneBuilders
         Engine.RegisterScene((int)Scenes.Init, "Init", Menu);
         Engine.RegisterScene((int)Scenes.MainMenu, "MainMenu", Menu);
         Engine.RegisterScene((int)Scenes.Loading, "Loading", Loading);
-        Engine.RegisterScene((int)Scenes.Ingame, "Ingame", Game);
+        // Scene 4 (Scenes.Ingame) is named "Game": StoreGui reads Application.loadedLevelName == "Game".
         Engine.RegisterScene((int)Scenes.Ingame, "Game", Game);
         Engine.RegisterScene((int)Scenes.EditorMenu, "EditorMenu", EditorMenu);
         Engine.RegisterScene((int)Scenes.TerrainEditor, "TerrainEditor", TerrainEditor);
@@ -128,6 +128,7 @@ public static class SceneBuilders
         PackLockedPopup packLocked = Build.Hidden<PackLockedPopup>("PackLockedPopup", popups);
         ComingSoonPopup comingSoon = Build.Hidden<ComingSoonPopup>("ComingSoonPopup", popups);
         NotEnoughCoinsPopup notEnoughCoins = Build.Hidden<NotEnoughCoinsPopup>("NotEnoughCoinsPopup", popups);
+        VoicemakerInfoPopup voicemakerInfo = Build.Hidden<VoicemakerInfoPopup>("VoicemakerInfoPopup", popups);
 
         Back(ingame, "ButtonMenuPressed", false);
         Back(results, "ButtonReturnToMainMenu", false);
@@ -142,6 +143,7 @@ public static class SceneBuilders
         Back(packLocked, "ButtonCloseCurrentPopup", true);
         Back(comingSoon, "ButtonCloseCurrentPopup", true);
         Back(notEnoughCoins, "ButtonCloseCurrentPopup", true);
+        Back(voicemakerInfo, "ButtonCloseCurrentPopup", true);
 
         Build.Add<GameGuiController>("GameGui", set: g =>
         {
@@ -260,6 +262,9 @@ public static class SceneBuilders
         c.sampleCharacterPrefab = Build.Add<SampleCharacter>("SampleCharacter", snap.transform);
         c.sampleStartMashine = Build.Add<CharacterSelectMachine>("StartMachine", c.transform);
         Build.Add<Text>("CharacterName", c.sampleStartMashine.transform);
+        // The price shows on its coin image: hiding the image for an owned character hides the price.
+        c.characterPriceImage = Build.Part<Image>(c, "characterPriceImage");
+        c.characterPriceText = Build.Part<Text>(c.characterPriceImage, "characterPriceText");
     }
 
     static MusicSelectGui MusicSelect(Transform gui)

@@ -536,7 +536,7 @@ public class SaveManager : MonoBehaviour
 	}
 
 	public void SetSelectedMusic(MusicType music){
-		saveDatabase.SaveData.selectedMusic.music = music;
+		saveDatabase.SaveData.SelectedMusic.music = music;
 		saveDatabase.Save ();
 	}
 	public void SetLeveAllOpen(bool granted) {

@@ -165,7 +165,8 @@ public class SlotmachineGui : MenuPanel
 			if (possibilities[i].id != CharacterId.King)
 			{
 				allCharactersPossible.Add(possibilities[i].id);
-				characterNotOwned.Add(possibilities[i].id);
+				// Ball is owned without being in the owned list (SaveManager.HasOwnedCharacter).
+				if (!SaveManager.Instance.HasOwnedCharacter(possibilities[i].id)) characterNotOwned.Add(possibilities[i].id);
 			}			
 		}
 		List<CharacterId> owned = SaveManager.Instance.GetAllOwnedCharacters();
