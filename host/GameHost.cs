@@ -30,9 +30,34 @@ public static class GameHost
         }
         Directory.CreateDirectory(data);
         Engine.PersistentDataPath = data;
+        ReloadStatics();
         SceneBuilders.Register();
         AndroidStandIns.Register();
     }
+
+    /// <summary>A new start is a new process for the game: its static fields go back to their first values, as
+    /// Unity's domain reload does (the tests start the game many times in one process).</summary>
+    static void ReloadStatics()
+    {
+        if (firstStatics == null)
+        {
+            firstStatics = new List<KeyValuePair<FieldInfo, object>>();
+            foreach (Type t in typeof(GameController).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
+            {
+                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!f.IsLiteral && !f.IsInitOnly) firstStatics.Add(new KeyValuePair<FieldInfo, object>(f, f.GetValue(null)));
+                }
+            }
+        }
+        foreach (KeyValuePair<FieldInfo, object> field in firstStatics)
+        {
+            field.Key.SetValue(null, field.Value);
+        }
+    }
+
+    static List<KeyValuePair<FieldInfo, object>> firstStatics;
 
     /// <summary>Loads scene 0 and runs its first frame.</summary>
     public static void Start()
@@ -100,6 +125,31 @@ public static class GameHost
                     Engine.SetKey(key, false);
                     Engine.Step();
                     return "key " + key;
+                case "click":
+                    // A left click (a finger's tap) at screen pixel x, y: pressed in one frame, released in the next.
+                    float x, y;
+                    if (words.Length != 3 || !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x) || !float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
+                    {
+                        return "usage: click <x> <y>";
+                    }
+                    Engine.SetMousePosition(new Vector3(x, y, 0));
+                    Engine.SetMouse(0, true);
+                    Engine.Step();
+                    Engine.SetMouse(0, false);
+                    Engine.Step();
+                    return "clicked " + words[1] + " " + words[2];
+                case "wheel":
+                    // The mouse wheel turned for one frame ("Mouse ScrollWheel": up > 0, down < 0).
+                    float turn;
+                    if (words.Length != 2 || !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out turn))
+                    {
+                        return "usage: wheel <amount>";
+                    }
+                    Engine.SetAxis("Mouse ScrollWheel", turn);
+                    Engine.Step();
+                    Engine.SetAxis("Mouse ScrollWheel", 0f);
+                    Engine.Step();
+                    return "wheel " + words[1];
                 case "call":
                     return Call(words.Skip(1).ToArray());
                 case "texts":
@@ -108,7 +158,7 @@ public static class GameHost
                     Quit();
                     return "quit";
                 default:
-                    return "unknown command: " + words[0] + " (wait, tap, press, release, back, key, call, texts, quit)";
+                    return "unknown command: " + words[0] + " (wait, tap, press, release, back, key, click, wheel, call, texts, quit)";
             }
         }
         catch (Exception e)
@@ -152,7 +202,7 @@ public static class GameHost
             return typeName + " is not on screen";
         }
         MethodInfo[] methods = type.GetMethods(BindingFlags.Public | BindingFlags.Instance)
-            .Where(m => m.Name == methodName && m.GetParameters().Count(p => !p.IsOptional) <= args.Length && m.GetParameters().Length >= args.Length)
+            .Where(m => m.Name == methodName && m.GetParameters().Count(p => !p.IsOptional && !IsEventData(p.ParameterType)) <= args.Length && m.GetParameters().Length >= args.Length)
             .ToArray();
         if (methods.Length == 0)
         {
@@ -182,6 +232,11 @@ public static class GameHost
         return problem;
     }
 
+    static bool IsEventData(Type t)
+    {
+        return typeof(UnityEngine.EventSystems.BaseEventData).IsAssignableFrom(t);
+    }
+
     static bool Convert(ParameterInfo[] parameters, string[] args, out object[] values, out string problem)
     {
         values = new object[parameters.Length];
@@ -191,7 +246,8 @@ public static class GameHost
             Type t = parameters[i].ParameterType;
             if (i >= args.Length)
             {
-                values[i] = parameters[i].DefaultValue;
+                // A pointer handler's event data (OnPointerDown/Up) is what the EventSystem hands on a press.
+                values[i] = IsEventData(t) ? new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) : parameters[i].DefaultValue;
                 continue;
             }
             string a = args[i];

@@ -5,6 +5,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using SmartLocalization.Editor;
 
 public static class SceneBuilders
 {
@@ -61,6 +62,7 @@ public static class SceneBuilders
         VoicemakerInfoPopup voicemakerInfo = Build.Hidden<VoicemakerInfoPopup>("VoicemakerInfoPopup", popups);
 
         main.levelSelectPanel = levelSelect;
+        Build.Add<SuperSecret>("SuperSecret", main.transform);   // the menu's hidden skip of the tutorial (a press pattern)
         main.backButton = Back(main, "ButtonExitPressed", false);
         Back(levelSelect, "ButtonOpenScreen", false, main);
         Back(store, "ButtonBackToPreviousScreen", false);
@@ -74,6 +76,14 @@ public static class SceneBuilders
         Back(packUnlocked, "ButtonCloseCurrentPopup", true);
         Back(notEnoughCoins, "ButtonCloseCurrentPopup", true);
         Back(voicemakerInfo, "ButtonCloseCurrentPopup", true);
+        // The debug options (hidden unless Resources/debugMode says 1), the server info and the age rating panel (by channel).
+        Build.Add<DebugOptionsGui>("DebugOptions", main.transform);
+        Build.With<ServerInfo>(Localized("ServerInfo", main.transform, "ServerInfo.Text"));
+        Back(Build.Hidden<AgeOfRightPanelController>("AgeOfRight", gui, a =>
+        {
+            a.TextM4399 = Localized("TextM4399", a.transform, "AgeOfRight.M4399").gameObject;
+            a.TextTaptap = Localized("TextTaptap", a.transform, "AgeOfRight.Taptap").gameObject;
+        }), "ButtonBackToPreviousScreen", false);
 
         Build.Add<MenuController>("MenuController", set: m =>
         {
@@ -117,7 +127,22 @@ public static class SceneBuilders
 
         // The in-game panel is the one left active: the game's layer opens it at start.
         IngameGui ingame = Build.Add<IngameGui>("Ingame", gui);
-        ResultsGui results = Build.Hidden<ResultsGui>("Results", gui, r => r.checkpointButtonReferences = new CheckpointButtonReferences[3]);
+        ResultsGui results = Build.Hidden<ResultsGui>("Results", gui, r =>
+        {
+            // The checkpoint button (its cost, or free) and the free checkpoints' offer: shown after a death only.
+            r.checkpointButtonReferences = new[] { Build.Part<CheckpointButtonReferences>(r, "Checkpoint", c =>
+            {
+                c.gameObject.SetActive(false);
+                Build.Fill(Build.With<GuiObjectPlatformChecker>(c), 1, true);
+            }) };
+            r.checkpointFreeButton = Build.Part<Button>(r, "checkpointFreeButton", b => b.gameObject.SetActive(false));
+            r.purchaseCost = Build.Part<Text>(r.checkpointFreeButton, "purchaseCost");
+        });
+        // The debug panel (hidden unless Resources/debugMode says 1) and the results' share panel (OnMouseDown of its buttons).
+        Build.Add<DebugSectionText>("DebugSectionText", Build.Add<DebugIngameGui>("DebugIngame", ingame.transform).transform);
+        GameObject share = Child("SharePanel", results, true);
+        foreach (string button in new[] { "Sharetimeline Button", "Sharefriend Button", "Shareclose Button" })
+            Build.Add<sharebuttonscript>(button, share.transform, s => s.sharepic = share);
         MusicSelectGui music = MusicSelect(gui);
         PreGameStoreGUI preGame = Build.Hidden<PreGameStoreGUI>("PreGameStore", gui, PreGameStore);
         StoreGui store = Store(gui);
@@ -158,6 +183,9 @@ public static class SceneBuilders
             g.backgroundObject = Child("Background", g, false);
         });
         Build.Add<GameController>("GameController");
+        // Breaks a shield when one is used (GameController.onShieldUsed); after GameController, whose Awake it reads.
+        Build.Add<ShieldCounter>("ShieldCounter", set: s => s.shieldBreakPrefab.Add(Build.Prefab<ShieldBreak>(set: b =>
+            b.shieldParts = Enumerable.Range(0, 5).Select(i => Build.Part<Image>(b, "Part" + i, p => Build.With<Rigidbody2D>(p))).ToArray())));
         Build.End();
     }
 
@@ -182,8 +210,13 @@ public static class SceneBuilders
         Build.Add<TerrainEditorGuiController>();
         Build.Add<TerrainEditorController>(set: t =>
         {
-            t.mainCamera = Build.With<Camera>(t);
-            t.gameObject.tag = "MainCamera";
+            // Its own object, apart from the tiles' canvas: a world unit a screen pixel; the first lane in the lower half, below the panel.
+            t.mainCamera = Build.Add<Camera>("Main Camera", set: c =>
+            {
+                c.orthographicSize = Screen.height / 2f;
+                c.transform.position = new Vector3(Screen.width / 2f, Screen.height / 2f, -10f);
+                c.gameObject.tag = "MainCamera";
+            });
         });
         Build.End();
     }
@@ -215,6 +248,7 @@ public static class SceneBuilders
         Build.Add<ScreenTransition>();
         Build.Add<WaitingBlocker>(set: w => w.blocker = Child("blocker", w, false));
         Build.Add<InternetChecker>();
+        Build.Add<ScreenshotCreator>();
         MenuSystem menuSystem = Build.Add<MenuSystem>("MenuSystem");
         menuSystem.gameObject.tag = "MenuSystem";
         menuSystem.guiLayer = Build.Add<PanelManager>("GuiLayer", menuSystem.transform, ImShow);
@@ -272,6 +306,7 @@ public static class SceneBuilders
         MusicSelectGui music = Build.Hidden<MusicSelectGui>("MusicSelect", gui);
         Build.Add<HintController>("Hint", music.transform);
         VoicemakerController voicemaker = Build.Add<VoicemakerController>("Voicemaker", music.transform);
+        Build.Add<DebugVoiceMakerGui>("DebugVoiceMaker", voicemaker.transform);
         VoiceType[] voices = { VoiceType.Jump001, VoiceType.Jump002, VoiceType.Jump003, VoiceType.Jump004 };
         voicemaker.selectorButtons = voices.Select((v, i) => Build.Add<VoicemakerTypeSelectorPressed>("Voice" + (i + 1), voicemaker.transform, s =>
         {
@@ -312,6 +347,15 @@ public static class SceneBuilders
                 c.argument = argument;
             });
         });
+    }
+
+    /// <summary>A scene text in the language's words (LocalizedText, by key) and font (LocalizedFont).</summary>
+    static Text Localized(string name, Transform parent, string key)
+    {
+        Text text = Build.Add<Text>(name, parent);
+        Build.With<LocalizedText>(text, l => l.localizedKey = key);
+        Build.With<LocalizedFont>(text);
+        return text;
     }
 
     static GameObject Child(string name, Component parent, bool active)

@@ -3,8 +3,8 @@
  * persistent data path. Files go in a LevelSaveFiles folder or its Backups subfolder and always
  * carry a .txt extension. Saving can refuse to overwrite, or can first copy the current file into
  * a time-stamped backup. At play time, loading from the Resources root goes through Resources.Load
- * instead of the file system. Failures are reported through a false result, null content or the
- * two events.
+ * instead of the file system, unless the game directory holds a level of that name. Failures are
+ * reported through a false result, null content or the two events.
  */
 using System;
 using System.IO;
@@ -27,7 +27,7 @@ public class FileManager : MonoBehaviour
     }
 
     private static string resourcesPath = Application.dataPath + "/../Assets/Resources";
-    private static string gamePath = Application.persistentDataPath;
+    private static string gamePath { get { return Application.persistentDataPath; } }
 
 
     private static string levelPath = "LevelSaveFiles";
@@ -95,6 +95,8 @@ return true;
 
     public static string Load(string fileName, DirectoryType directoryType, FileType fileType = FileType.Level)
     {
+// A level the editor saved to the game directory is read before a Resources level of the same name.
+if (directoryType == DirectoryType.ResourcesDirectory && File.Exists(GetPath(DirectoryType.GameDirectory, fileType) + "/" + fileName + GetExtersion(fileType))) directoryType = DirectoryType.GameDirectory;
 string path = GetPath(directoryType, fileType) + "/" + fileName + GetExtersion(fileType);
 
 string content = null;

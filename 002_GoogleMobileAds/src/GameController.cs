@@ -204,7 +204,8 @@ public class GameController : MonoBehaviour, IInputListener {
     InitAchievements();
 
     state = GameState.Initialized;
-    onInitialized();
+    // Under the pre-game shield store (IngameGui opens it) GameGuiController.ShieldBack fires it as the store closes.
+    if (musicSelectState == MusicSelectState.Hidden) onInitialized();
     startTimer = Time.time;
   }
 
@@ -410,6 +411,8 @@ public class GameController : MonoBehaviour, IInputListener {
 
     if (fromCheckpoint && playStatsController.IsCheckpointAvaible()) {
       data[CheckpointData] = new PlayStats(playStatsController.lastCheckpoint);
+    }
+    if (fromCheckpoint && playStatsController.IsCheckpointAvaible() && IsNormalStage) {
 
       var log = new Dictionary<string, string>();
       var idx = Instance.stageData.levelPackNumber;

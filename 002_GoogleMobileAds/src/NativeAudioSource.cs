@@ -22,7 +22,7 @@ public class NativeAudioSource : IBeatListener
 			var audioSource = UnityEngine.Object.Instantiate(audioSourcePrefab) as AudioSource;
 			this.audioSource = audioSource;
 			this.defaultVolume = audioSource.volume;
-			audioSource.volume = GetGameMusicVolume() * defaultVolume;
+			audioSource.volume = (this is NativeSoundSource ? GetGameSoundVolume() : GetGameMusicVolume()) * defaultVolume;
 			audioSource.transform.parent = parent;
 		}
 		monoBehaviourScript = script;

@@ -138,7 +138,7 @@ public class SaveManager : MonoBehaviour
 		}
 
 		return 0 <= levelPack && levelPack < ConfigDatabase.Instance.progressConfig.levelpackRequirements.Length &&
-			ConfigDatabase.Instance.progressConfig.levelpackRequirements [levelPack] <= GetTotalCollectedStars ();
+			(ConfigDatabase.Instance.progressConfig.levelpackRequirements [levelPack] <= GetTotalCollectedStars () || saveDatabase.SaveData.Player.openAllLevel);
 	}
 
 	public void PurchaseLevelPack(int levelPack) {

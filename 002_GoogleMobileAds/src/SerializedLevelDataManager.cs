@@ -61,6 +61,8 @@ public class SerializedLevelDataManager
 
         string content = FileManager.Load(fileName, directoryType, fileType);
         SerializedLevelData serializedLevelData = Deserialize(content);
+        // No such file: a failed load is null, as TerrainEditorPanelController.Load expects.
+        if (serializedLevelData == null) return null;
         levelData.tiles = new TileData[serializedLevelData.property.width, serializedLevelData.property.height];
 
         string[] pickups = serializedLevelData.pickups.Split(',');

@@ -12,7 +12,8 @@ public class StageInfo : MonoBehaviour
 	public Text triesText;
     public Animator animator;
 
-    public void Start()
+    // Awake: the panel may be shown first after the pre-game store, its texts already set (IngameGui).
+    public void Awake()
     {
 		packNameText.text = string.Empty;
 		stageNumberText.text = string.Empty;

@@ -1048,7 +1048,7 @@ public class TerrainEditorPanelController : MonoBehaviour
     }
 
     /// <summary>
-    /// Saves the level and checkpoint values under the lower-cased save name to the game directory.
+    /// Saves the level and checkpoint values under the save name as typed to the game directory.
     /// It shows a success or failure status for four seconds and returns the result, which the
     /// test-play methods use to decide whether to change scene.
     /// </summary>
@@ -1056,7 +1056,7 @@ public class TerrainEditorPanelController : MonoBehaviour
     {
         bool success = false;
 
-        success = levelDataManager.SaveLevelData(saveNameInputField.text.ToLower(), TerrainEditorController.Instance.level, TerrainEditorController.Instance.checkpointValues, true, true, FileManager.DirectoryType.GameDirectory, FileManager.FileType.Level);
+        success = levelDataManager.SaveLevelData(saveNameInputField.text, TerrainEditorController.Instance.level, TerrainEditorController.Instance.checkpointValues, true, true, FileManager.DirectoryType.GameDirectory, FileManager.FileType.Level);
         WarningToStatusBar("Mentés " + ((success) ? "sikeres" : "sikertelen"));
 
         TerrainEditorController.Instance.level.Beautify();

@@ -3,8 +3,10 @@
  * calls through AndroidJavaClass/AndroidJavaObject (method names as in Java). It answers the game
  * the way the SDK does, by UnitySendMessage to the GameObject "InteractiveManager". There is no
  * payment, redeem-code service, ad network or share target here: a purchase answers unpaid
- * (purchaseFail), a redeem code redeems nothing, ads and shares show nothing.
+ * (purchaseFail), a redeem code redeems nothing, ads and shares show nothing. The channel the build
+ * was made for (xiaomi, m4399, taptap...) is the environment variable CHANNEL_ID, else "default".
  */
+using System;
 using UnityEngine;
 
 public class MainActivity
@@ -29,7 +31,7 @@ public class MainActivity
 
     public string getChannelID()
     {
-        return ChannelId;
+        return Environment.GetEnvironmentVariable("CHANNEL_ID") ?? ChannelId;
     }
 
     /// <summary>A toast.</summary>
