@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -22,14 +21,7 @@ public static class GameHost
         Engine.Reset();
         Build.Reset();
         Inspector.Clear();
-        Engine.ResourcesFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
-        string data = persistentDataPath ?? Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH");
-        if (string.IsNullOrEmpty(data))
-        {
-            data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".game-data");
-        }
-        Directory.CreateDirectory(data);
-        Engine.PersistentDataPath = data;
+        if (persistentDataPath != null) Engine.PersistentDataPath = persistentDataPath;
         ReloadStatics();
         SceneBuilders.Register();
         AndroidStandIns.Register();

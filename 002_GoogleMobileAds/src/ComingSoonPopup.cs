@@ -8,9 +8,6 @@ using UnityEngine.UI;
 
 public class ComingSoonPopup : MenuPanel
 {
-    public const string starsData = "stars";
-    public const string collectedStarsData = "collectedStars";
-
     public Text message;
     public Text starsText;
 
@@ -18,8 +15,8 @@ public class ComingSoonPopup : MenuPanel
     {
         base.OnOpened(data);
 
-        int stars = (int)data[starsData];
-        int collectedStars = (int)data[collectedStarsData];
+        int stars = (int)data[PackLockedPopup.starsData];
+        int collectedStars = (int)data[PackLockedPopup.collectedStarsData];
 
         message.text = SmartLocalization.LanguageManager.Instance.GetTextValue("StageSelect.ComingSoonPopup.Message");
         starsText.text = string.Format("{0}/{1}", collectedStars, stars);

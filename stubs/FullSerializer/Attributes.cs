@@ -1,6 +1,6 @@
 /*
- * Stands in for FullSerializer's attributes: [fsObject] marks a saved type (with an optional version
- * string), [fsProperty("name")] saves a member (also a non-public one) under the given JSON name.
+ * Stands in for FullSerializer's attributes: [fsObject] marks a saved type (its version string is not
+ * used here), [fsProperty("name")] saves a member (also a non-public one) under the given JSON name.
  */
 using System;
 
@@ -9,11 +9,8 @@ namespace FullSerializer
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Struct)]
     public sealed class fsObjectAttribute : Attribute
     {
-        public string VersionString;
-
         public fsObjectAttribute(string versionString = null)
         {
-            VersionString = versionString;
         }
     }
 

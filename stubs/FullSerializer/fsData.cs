@@ -16,11 +16,6 @@ namespace FullSerializer
         {
             Token = token;
         }
-
-        public override string ToString()
-        {
-            return fsJsonPrinter.CompressedJson(this);
-        }
     }
 
     public struct fsResult
@@ -39,8 +34,6 @@ namespace FullSerializer
             return new fsResult(error ?? "failed");
         }
 
-        public bool Succeeded { get { return error == null; } }
-
         public bool Failed { get { return error != null; } }
 
         /// <summary>Throws when the step failed.</summary>
@@ -57,11 +50,6 @@ namespace FullSerializer
         public fsResult AssertSuccessWithoutWarnings()
         {
             return AssertSuccess();
-        }
-
-        public override string ToString()
-        {
-            return Succeeded ? "Success" : error;
         }
     }
 

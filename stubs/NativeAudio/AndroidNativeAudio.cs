@@ -1,8 +1,8 @@
 /*
  * Stands in for AndroidNativeAudio, the bridge to Android's SoundPool that AndroidNativeAudioPlayer
  * calls. One pool per NativeAudioType: loading gives sound ids, playing a loaded sound gives a stream
- * id (0 when the sound is not loaded, as SoundPool does), and streams keep their volume and
- * paused/stopped state. Nothing is heard.
+ * id (0 when the sound is not loaded, as SoundPool does, or the pool's streams are all in use until
+ * stopped). Nothing is heard, so pausing, resuming and volumes change nothing.
  */
 using System.Collections.Generic;
 
@@ -11,9 +11,6 @@ public static class AndroidNativeAudio
     private class Stream
     {
         public int soundId;
-        public float leftVolume;
-        public float rightVolume;
-        public bool paused;
         public bool stopped;
     }
 
@@ -90,7 +87,7 @@ public static class AndroidNativeAudio
             return 0;
         }
         int streamId = pool.nextId++;
-        pool.streams[streamId] = new Stream { soundId = soundId, leftVolume = leftVolume, rightVolume = rightVolume };
+        pool.streams[streamId] = new Stream { soundId = soundId };
         return streamId;
     }
 
@@ -100,39 +97,13 @@ public static class AndroidNativeAudio
         if (GetPool(audioType).streams.TryGetValue(streamId, out stream)) stream.stopped = true;
     }
 
-    public static void pause(int streamId, NativeAudioType audioType)
-    {
-        Stream stream;
-        if (GetPool(audioType).streams.TryGetValue(streamId, out stream) && !stream.stopped) stream.paused = true;
-    }
+    public static void pause(int streamId, NativeAudioType audioType) { }
 
-    public static void resume(int streamId, NativeAudioType audioType)
-    {
-        Stream stream;
-        if (GetPool(audioType).streams.TryGetValue(streamId, out stream)) stream.paused = false;
-    }
+    public static void resume(int streamId, NativeAudioType audioType) { }
 
-    public static void pauseAll(NativeAudioType audioType)
-    {
-        foreach (Stream stream in GetPool(audioType).streams.Values)
-        {
-            if (!stream.stopped) stream.paused = true;
-        }
-    }
+    public static void pauseAll(NativeAudioType audioType) { }
 
-    public static void resumeAll(NativeAudioType audioType)
-    {
-        foreach (Stream stream in GetPool(audioType).streams.Values) stream.paused = false;
-    }
+    public static void resumeAll(NativeAudioType audioType) { }
 
-    /// <summary>A negative volume keeps that side's current volume.</summary>
-    public static void setVolume(int streamId, float leftVolume, float rightVolume, NativeAudioType audioType)
-    {
-        Stream stream;
-        if (GetPool(audioType).streams.TryGetValue(streamId, out stream))
-        {
-            if (leftVolume >= 0f) stream.leftVolume = leftVolume;
-            if (rightVolume >= 0f) stream.rightVolume = rightVolume;
-        }
-    }
+    public static void setVolume(int streamId, float leftVolume, float rightVolume, NativeAudioType audioType) { }
 }

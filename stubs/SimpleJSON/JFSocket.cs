@@ -1,5 +1,5 @@
 /*
- * Stands in for JFSocket, the maker's socket client. The game only declares a field of this type
+ * Stands in for JFSocket, a socket client. The game only declares a field of this type
  * (Server_Miririo.mJFsocket) and never uses it, so it is an empty class.
  */
 public class JFSocket

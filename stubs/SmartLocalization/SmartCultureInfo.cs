@@ -1,6 +1,7 @@
 /*
  * Stands in for the SmartLocalization library's SmartCultureInfo: a language the game can show,
- * known by its culture code; also maps the engine's SystemLanguage names to those codes.
+ * known by its culture code; also maps the engine's SystemLanguage names of the languages the game has
+ * texts for to those codes.
  */
 using System.Collections.Generic;
 
@@ -12,15 +13,7 @@ namespace SmartLocalization
 
         private static readonly Dictionary<string, string> codes = new Dictionary<string, string>
         {
-            {"Afrikaans", "af"}, {"Arabic", "ar"}, {"Basque", "eu"}, {"Belarusian", "be"}, {"Bulgarian", "bg"},
-            {"Catalan", "ca"}, {"Chinese", "zh-CHS"}, {"ChineseSimplified", "zh-CHS"}, {"ChineseTraditional", "zh-CHT"},
-            {"Czech", "cs"}, {"Danish", "da"}, {"Dutch", "nl"}, {"English", "en"}, {"Estonian", "et"},
-            {"Faroese", "fo"}, {"Finnish", "fi"}, {"French", "fr"}, {"German", "de"}, {"Greek", "el"},
-            {"Hebrew", "he"}, {"Hungarian", "hu"}, {"Icelandic", "is"}, {"Indonesian", "id"}, {"Italian", "it"},
-            {"Japanese", "ja"}, {"Korean", "ko"}, {"Latvian", "lv"}, {"Lithuanian", "lt"}, {"Norwegian", "no"},
-            {"Polish", "pl"}, {"Portuguese", "pt"}, {"Romanian", "ro"}, {"Russian", "ru"}, {"SerboCroatian", "sr"},
-            {"Slovak", "sk"}, {"Slovenian", "sl"}, {"Spanish", "es"}, {"Swedish", "sv"}, {"Thai", "th"},
-            {"Turkish", "tr"}, {"Ukrainian", "uk"}, {"Vietnamese", "vi"},
+            {"English", "en"}, {"ChineseSimplified", "zh-CHS"}, {"ChineseTraditional", "zh-CHT"},
         };
 
         public SmartCultureInfo(string languageCode)

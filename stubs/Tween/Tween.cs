@@ -18,7 +18,6 @@ public static class TweenExtensions
         tween.to = scale;
         tween.time = time;
         tween.delay = delay;
-        tween.ease = ease;
     }
 }
 
@@ -27,7 +26,6 @@ public class ScaleTween : MonoBehaviour
     public Vector3 to;
     public float time;
     public float delay;
-    public EaseType ease;
 
     private Vector3 from;
     private float elapsed = -1f;
@@ -55,13 +53,8 @@ public class ScaleTween : MonoBehaviour
 
     private float Ease(float t)
     {
+        // easeInBack, the one EaseType.
         const float s = 1.70158f;
-        switch (ease)
-        {
-            case EaseType.easeInBack:
-                return t * t * ((s + 1f) * t - s);
-            default:
-                return t;
-        }
+        return t * t * ((s + 1f) * t - s);
     }
 }

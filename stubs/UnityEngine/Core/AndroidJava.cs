@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     public class AndroidJavaObject : IDisposable
     {
-        // The C# object (or, for static members only, the Type) behind this Java object; null if nothing stands in for it.
+        // The C# object behind this Java object (its members stand for the Java class's static and instance ones); null if nothing stands in for it.
         internal readonly object target;
         internal AndroidJavaObject(object target) { this.target = target; }
 
@@ -19,13 +19,11 @@ namespace UnityEngine
         public T GetStatic<T>(string fieldName)
         {
             if (target == null) return default(T);
-            Type t = target as Type ?? target.GetType();
-            object instance = target is Type ? null : target;
             const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance | BindingFlags.FlattenHierarchy;
-            FieldInfo f = t.GetField(fieldName, all);
-            if (f != null) return Convert<T>(f.GetValue(f.IsStatic ? null : instance));
-            PropertyInfo p = t.GetProperty(fieldName, all);
-            return p != null ? Convert<T>(p.GetValue(p.GetMethod.IsStatic ? null : instance)) : default(T);
+            FieldInfo f = target.GetType().GetField(fieldName, all);
+            if (f != null) return Convert<T>(f.GetValue(target));
+            PropertyInfo p = target.GetType().GetProperty(fieldName, all);
+            return p != null ? Convert<T>(p.GetValue(target)) : default(T);
         }
         public void Dispose() { }
 
@@ -34,15 +32,14 @@ namespace UnityEngine
         {
             if (target == null) return null;
             args = args ?? new object[0];
-            Type t = target as Type ?? target.GetType();
-            MethodInfo m = Array.Find(t.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance | BindingFlags.FlattenHierarchy),
+            MethodInfo m = Array.Find(target.GetType().GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance | BindingFlags.FlattenHierarchy),
                 x => x.Name == methodName && x.GetParameters().Length == args.Length);
             if (m == null) return null;
             ParameterInfo[] ps = m.GetParameters();
             var call = new object[args.Length];
             for (int i = 0; i < args.Length; i++)
                 call[i] = args[i] is AndroidJavaObject w && !typeof(AndroidJavaObject).IsAssignableFrom(ps[i].ParameterType) ? w.target : args[i];
-            try { return m.Invoke(m.IsStatic ? null : target, call); }
+            try { return m.Invoke(target, call); }
             catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
         }
 
@@ -60,7 +57,7 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, object> standIns = new Dictionary<string, object>();
 
-        // Static calls on javaClassName go to standIn's members (a Type for static members, or an object).
+        // Static calls on javaClassName go to standIn's members.
         public static void Register(string javaClassName, object standIn) { standIns[javaClassName] = standIn; }
 
         public AndroidJavaClass(string className) : base(standIns.TryGetValue(className, out object s) ? s : null) { }

@@ -17,7 +17,7 @@ namespace UnityEngine
                 {
                     dataFolder = Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH");
                     if (string.IsNullOrEmpty(dataFolder))
-                        dataFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".config", "unity3d", "Game");
+                        dataFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".game-data");
                 }
                 Directory.CreateDirectory(dataFolder);
                 return dataFolder;
@@ -39,43 +39,20 @@ namespace UnityEngine
             Engine.Quit();
         }
 
-        // LANG such as "de_DE.UTF-8": the language part names the SystemLanguage.
+        // LANG such as "zh_CN.UTF-8": the language part names the SystemLanguage; the languages the game has no texts for are Unknown.
         static SystemLanguage Language(string lang)
         {
             string code = string.IsNullOrEmpty(lang) ? "" : lang.Split('_', '.', '-')[0].ToLowerInvariant();
             switch (code)
             {
-                case "en": return SystemLanguage.English;
-                case "de": return SystemLanguage.German;
-                case "fr": return SystemLanguage.French;
-                case "es": return SystemLanguage.Spanish;
-                case "it": return SystemLanguage.Italian;
-                case "pt": return SystemLanguage.Portuguese;
-                case "nl": return SystemLanguage.Dutch;
-                case "ru": return SystemLanguage.Russian;
-                case "pl": return SystemLanguage.Polish;
-                case "sv": return SystemLanguage.Swedish;
-                case "tr": return SystemLanguage.Turkish;
-                case "ja": return SystemLanguage.Japanese;
-                case "ko": return SystemLanguage.Korean;
+                case "": case "c": case "posix": case "en": return SystemLanguage.English;
                 case "zh": return lang.Contains("TW") || lang.Contains("HK") ? SystemLanguage.ChineseTraditional : SystemLanguage.ChineseSimplified;
-                case "": case "c": case "posix": return SystemLanguage.English;
-                default:
-                    foreach (var c in System.Globalization.CultureInfo.GetCultures(System.Globalization.CultureTypes.NeutralCultures))
-                        if (c.TwoLetterISOLanguageName == code && Enum.TryParse(c.EnglishName, out SystemLanguage l)) return l;
-                    return SystemLanguage.Unknown;
+                default: return SystemLanguage.Unknown;
             }
         }
     }
 
-    public enum SystemLanguage
-    {
-        Afrikaans = 0, Arabic = 1, Basque = 2, Belarusian = 3, Bulgarian = 4, Catalan = 5, Chinese = 6, Czech = 7, Danish = 8, Dutch = 9,
-        English = 10, Estonian = 11, Faroese = 12, Finnish = 13, French = 14, German = 15, Greek = 16, Hebrew = 17, Hungarian = 18,
-        Icelandic = 19, Indonesian = 20, Italian = 21, Japanese = 22, Korean = 23, Latvian = 24, Lithuanian = 25, Norwegian = 26,
-        Polish = 27, Portuguese = 28, Romanian = 29, Russian = 30, SerboCroatian = 31, Slovak = 32, Slovenian = 33, Spanish = 34,
-        Swedish = 35, Thai = 36, Turkish = 37, Ukrainian = 38, Vietnamese = 39, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42
-    }
+    public enum SystemLanguage { English = 10, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
 }
 
 namespace UnityEngine.SceneManagement

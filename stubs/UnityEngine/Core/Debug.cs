@@ -1,4 +1,4 @@
-// Stands in for Unity's Debug and UnityEngine.Assertions: log lines go to standard output, warnings and errors prefixed.
+// Stands in for Unity's Debug: log lines go to standard output, warnings and errors prefixed.
 using System;
 
 namespace UnityEngine
@@ -18,15 +18,8 @@ namespace UnityEngine
     }
 }
 
+// Position.cs names UnityEngine.Assertions in a using directive only; a namespace of another assembly needs a type.
 namespace UnityEngine.Assertions
 {
-    public class AssertionException : Exception
-    {
-        public AssertionException(string message, string userMessage) : base(message + (userMessage == null ? "" : " " + userMessage)) { }
-    }
-
-    public static class Assert
-    {
-        public static void IsTrue(bool condition, string message = null) { if (!condition) throw new AssertionException("Value was False", message); }
-    }
+    public static class Assert { }
 }
