@@ -119,6 +119,7 @@ public class LevelSelectGui : MenuPanel
         stageData.levelNumber = stage;
 
         starting = true;
+        GameController.isShieldShow = true;
         ScreenTransition.Instance.Cover(0);
         StartCoroutine(LoadStageAfter(stageData, ScreenTransition.Instance.transitionTime));
     }

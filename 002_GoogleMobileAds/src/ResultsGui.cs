@@ -316,7 +316,7 @@ public class ResultsGui : MenuPanel {
                 int currentLevelPack = GameController.Instance.stageData.levelPackNumber;
                 int currentLevelNumber = currentLevelPack * ConfigDatabase.Instance.stagesInPack + GameController.Instance.stageData.levelNumber;
 
-				int temp = PlayerPrefs.GetInt(Plugin_Miririo.Instance.playerPrefsAdd("FreePoint")) != 1 ? costofcheckpoint[currentLevelNumber] : 0;
+				int temp = PlayerPrefs.GetInt(Plugin_Miririo.Instance.playerPrefsAdd("FreePoint")) != 1 ? costofcheckpoint[Mathf.Max(0, currentLevelNumber)] : 0;
 				
                 if (temp==0)
                 {
@@ -958,7 +958,7 @@ public class ResultsGui : MenuPanel {
         int coin = SaveManager.Instance.GetTotalCollectedCoins();
         int temp = GameController.Instance.stageData.levelPackNumber;
         int currentLevelNumber = temp * ConfigDatabase.Instance.stagesInPack + GameController.Instance.stageData.levelNumber;
-        int price = PlayerPrefs.GetInt(Plugin_Miririo.Instance.playerPrefsAdd("FreePoint")) != 1 ? costofcheckpoint[currentLevelNumber] : 0;
+        int price = PlayerPrefs.GetInt(Plugin_Miririo.Instance.playerPrefsAdd("FreePoint")) != 1 ? costofcheckpoint[Mathf.Max(0, currentLevelNumber)] : 0;
 
         if (GameController.Instance.playStatsController.IsCheckpointAvaible() && GameController.Instance.state != GameState.FinishedSuccess)//有检查点并没有通关失败
         {

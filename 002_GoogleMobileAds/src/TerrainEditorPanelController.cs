@@ -1065,8 +1065,8 @@ public class TerrainEditorPanelController : MonoBehaviour
     }
 
     /// <summary>
-    /// The parameterless overload reads from the Resources directory. This is the path LoadAfter
-    /// uses.
+    /// The parameterless overload reads a level saved in the game directory, else the Resources
+    /// one of that name. This is the path LoadAfter uses.
     /// </summary>
     public void Load()
     {

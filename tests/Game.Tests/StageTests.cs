@@ -110,4 +110,42 @@ public class StageTests
             Assert.True(Save.GetLevelProgress(0, 1).finished);
         }
     }
+
+    [Fact]
+    public void EachStageChosenInLevelSelectOpensThePreGameStore()
+    {
+        using (GameRun run = NewSave())
+        {
+            Choose(run, 0);
+            Start(run);
+            run.Do("back");                                    // the in-game menu: back to level select
+            run.Do("wait 2");
+            Choose(run, 0);
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType<PreGameStoreGUI>());   // on screen
+        }
+    }
+
+    [Fact]
+    public void AStageStartedFromTheEditorMenuShowsItsResultsAndRestartsAtItsCheckpoint()
+    {
+        using (GameRun run = NewSave())
+        {
+            run.Do("call MainMenuGui.ButtonEditorPressed");
+            run.Do("wait 2");
+            run.Do("call InputField.set_text pack1_stage2");   // a level by name: no pack, no stage number
+            run.Do("call MainMenuPanelController.StartGame");
+            run.Do("wait 4");
+            Start(run);
+            foreach (int beat in new[] { 4, 8, 11, 12 })
+            {
+                TapOnBeat(run, beat);
+            }
+            TapOnBeat(run, 17.5f);                             // dies after the checkpoint
+            run.Do("wait 2");
+            Assert.Contains("73%", run.Do("texts").Split('\n'));
+            run.Do("call ResultsGui.ButtonCheckpointPressed");
+            run.Do("wait 4");
+            Assert.Equal(new Position(18, 1), GameController.Instance.ballController.ball.GetPosition());
+        }
+    }
 }

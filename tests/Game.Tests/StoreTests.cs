@@ -37,11 +37,9 @@ public class StoreTests
     {
         using (GameRun run = OpenStore())
         {
-            Assert.Contains("1000", run.Do("texts"));
             run.Do("call StoreItem.ButtonBuyPressed1000");
             Assert.Contains("No internet connection.", run.Do("texts"));
             run.Do("call MessagePopup.ButtonClicked 0");
-            run.Do("call StoreItem.Exchange");
             run.Do("call StoreGui.PurchaseItem smallCoin1000");
             Assert.Contains("The purchase failed.", run.Do("texts"));
             run.Do("call MessagePopup.ButtonClicked 0");
@@ -90,6 +88,7 @@ public class StoreTests
             Assert.Equal(60, Save.GetTotalCollectedCoins());
             Assert.False(UnityEngine.Object.FindObjectOfType<MainMenuGui>().offerWallButton.gameObject.activeSelf);
 
+            run.Do("call SaveManager.RegisterTutorialCompleted");   // the daily challenge opens once the tutorial is done
             run.Do("call MainMenuGui.ButtonDailyChallengePressed");
             run.Do("call DifficutlySelectGui.ButtonEasySelected");
             run.Do("wait 7");

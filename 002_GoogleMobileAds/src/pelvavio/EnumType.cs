@@ -372,7 +372,7 @@ public enum QualityPreset
 }
 /// <summary>
 /// The balls. Names double as product names and are saved; Database casts an int to it, so the
-/// order stays. Default is the placeholder entry the character list skips.
+/// order stays. Default is an entry like the others, which only the price request skips.
 /// </summary>
 public enum CharacterId
 {

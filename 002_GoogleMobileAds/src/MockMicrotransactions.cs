@@ -1,6 +1,6 @@
 /*
- * Stands in for the store on this build (the editor's MockMicrotransactions, set by PluginSetupEditor):
- * product data for every asked-for product comes from MockProductData; every purchase answers unpaid.
+ * The editor build's store, which PluginSetupEditor sets: product data for every asked-for product comes
+ * from MockProductData; there is no payment on this build, so every purchase answers unpaid.
  */
 using System;
 using System.Collections.Generic;
