@@ -118,7 +118,7 @@ public static class GameHost
                     Engine.Step();
                     return "key " + key;
                 case "click":
-                    // A left click (a finger's tap) at screen pixel x, y: pressed in one frame, released in the next.
+                    // A left click and a finger's tap at screen pixel x, y: pressed in one frame, released in the next.
                     float x, y;
                     if (words.Length != 3 || !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x) || !float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
                     {
@@ -126,9 +126,12 @@ public static class GameHost
                     }
                     Engine.SetMousePosition(new Vector3(x, y, 0));
                     Engine.SetMouse(0, true);
+                    Engine.SetTouches(new Touch { position = new Vector2(x, y), phase = TouchPhase.Began });
                     Engine.Step();
                     Engine.SetMouse(0, false);
+                    Engine.SetTouches(new Touch { position = new Vector2(x, y), phase = TouchPhase.Ended });
                     Engine.Step();
+                    Engine.SetTouches();
                     return "clicked " + words[1] + " " + words[2];
                 case "wheel":
                     // The mouse wheel turned for one frame ("Mouse ScrollWheel": up > 0, down < 0).
@@ -171,15 +174,18 @@ public static class GameHost
         Engine.Step();
     }
 
-    /// <summary>`call Type.Method args`: the public method on the active, enabled component of that type, as a button's click.</summary>
+    /// <summary>`call [Object/]Type.Method args`: the public method on the active, enabled component of that type
+    /// (on the object of that name, where a screen has several), as a button's click.</summary>
     static string Call(string[] words)
     {
-        if (words.Length == 0 || words[0].IndexOf('.') <= 0)
+        string objectName = words.Length > 0 && words[0].Contains('/') ? words[0].Substring(0, words[0].LastIndexOf('/')) : null;
+        string path = words.Length > 0 ? words[0].Substring(words[0].LastIndexOf('/') + 1) : string.Empty;
+        if (path.IndexOf('.') <= 0)
         {
-            return "usage: call <Component>.<Method> [args]";
+            return "usage: call [<Object>/]<Component>.<Method> [args]";
         }
-        string typeName = words[0].Substring(0, words[0].LastIndexOf('.'));
-        string methodName = words[0].Substring(typeName.Length + 1);
+        string typeName = path.Substring(0, path.LastIndexOf('.'));
+        string methodName = path.Substring(typeName.Length + 1);
         string[] args = words.Skip(1).ToArray();
 
         Type type = FindType(typeName);
@@ -188,10 +194,10 @@ public static class GameHost
             return "no component type " + typeName;
         }
         Component target = Object.FindObjectsOfType(type).OfType<Component>()
-            .FirstOrDefault(c => c.gameObject.activeInHierarchy && (!(c is Behaviour) || ((Behaviour)c).enabled));
+            .FirstOrDefault(c => c.gameObject.activeInHierarchy && (!(c is Behaviour) || ((Behaviour)c).enabled) && (objectName == null || c.name == objectName));
         if (target == null)
         {
-            return typeName + " is not on screen";
+            return (objectName == null ? typeName : objectName + "/" + typeName) + " is not on screen";
         }
         MethodInfo[] methods = type.GetMethods(BindingFlags.Public | BindingFlags.Instance)
             .Where(m => m.Name == methodName && m.GetParameters().Count(p => !p.IsOptional && !IsEventData(p.ParameterType)) <= args.Length && m.GetParameters().Length >= args.Length)

@@ -1,5 +1,6 @@
 // Starts the game (scene 0) and answers the commands read from standard input, one a line; the end of input quits.
 using System;
+using UnityEngine;
 
 public static class Program
 {
@@ -20,7 +21,8 @@ public static class Program
             {
                 Console.WriteLine(answer);
             }
-            if (line.Trim().Equals("quit", StringComparison.OrdinalIgnoreCase))
+            // `quit`, or the game's own Application.Quit (e.g. the main menu's exit): the program ends.
+            if (Engine.QuitRequested)
             {
                 return 0;
             }

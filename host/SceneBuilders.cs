@@ -113,7 +113,8 @@ public static class SceneBuilders
         Build.Add<LevelController>();
         Build.Add<BallController>();
         Build.Add<InputController>();
-        Build.Add<CameraController>("Main Camera", set: c => c.gameCamera = Build.With<Camera>(c));
+        // A world unit a screen pixel, as the editor's camera: a tile is 100 x 90 (ConfigDatabase), the culling shows the screen's tiles.
+        Build.Add<CameraController>("Main Camera", set: c => c.gameCamera = Build.With<Camera>(c, cam => cam.orthographicSize = Screen.height / 2f));
         Build.Add<BackgroundShaderController>("Background", set: b =>
         {
             Build.With<RectTransform>(b);
@@ -307,6 +308,9 @@ public static class SceneBuilders
         Build.Add<HintController>("Hint", music.transform);
         VoicemakerController voicemaker = Build.Add<VoicemakerController>("Voicemaker", music.transform);
         Build.Add<DebugVoiceMakerGui>("DebugVoiceMaker", voicemaker.transform);
+        voicemaker.recordButton = VoiceButton(voicemaker, "recordButton", VoicemakerController.ActionType.Record, out voicemaker.recordButtonController);
+        voicemaker.playButton = VoiceButton(voicemaker, "playButton", VoicemakerController.ActionType.Play, out voicemaker.playButtonController);
+        voicemaker.removeButton = VoiceButton(voicemaker, "removeButton", VoicemakerController.ActionType.Delete, out voicemaker.removeButtonController);
         VoiceType[] voices = { VoiceType.Jump001, VoiceType.Jump002, VoiceType.Jump003, VoiceType.Jump004 };
         voicemaker.selectorButtons = voices.Select((v, i) => Build.Add<VoicemakerTypeSelectorPressed>("Voice" + (i + 1), voicemaker.transform, s =>
         {
@@ -316,6 +320,18 @@ public static class SceneBuilders
             s.buttonController = Build.With<ButtonController>(s);
         })).ToArray();
         return music;
+    }
+
+    /// <summary>The voice maker's record, play and delete buttons: the game's handler (VoicemakerButtonPressed) on each.</summary>
+    static Button VoiceButton(VoicemakerController voicemaker, string name, VoicemakerController.ActionType action, out ButtonController controller)
+    {
+        VoicemakerButtonPressed pressed = Build.Part<VoicemakerButtonPressed>(voicemaker, name, b =>
+        {
+            b.voicemakerController = voicemaker;
+            b.actionType = action;
+        });
+        controller = Build.With<ButtonController>(pressed);
+        return Build.With<Button>(pressed);
     }
 
     static void PreGameStore(PreGameStoreGUI p)

@@ -1,5 +1,6 @@
 // The daily challenge: the difficulty picked, today's level built the same twice, played, its progress saved.
 using System;
+using System.Linq;
 using System.Text;
 using Xunit;
 
@@ -50,6 +51,42 @@ public class DailyTests
             Assert.Equal(0, SaveManager.Instance.GetDailyChallengeProgress().tries);
             run.Do("call MainMenuGui.ButtonDailyChallengePressed");
             Assert.Contains("+10", run.Do("texts"));
+        }
+    }
+
+    [Fact]
+    public void CustomChallengeIsBuiltFromTheTypedValuesAndAllItsCoinsCanBeCollected()
+    {
+        using (GameRun run = new GameRun())
+        {
+            run.Do("wait 7");
+            run.Do("call SaveManager.RegisterTutorialCompleted");
+            run.Do("call MainMenuGui.ButtonDailyChallengePressed");
+            run.Do("call DifficutlySelectGui.ButtonEasySelected");
+            run.Do("wait 7");
+            run.Do("call GameController.ReturnToEditor");
+            run.Do("wait 3");
+            // The custom daily screen: seed 3, one hard section (daily_hard2, with its glass), every coin kept.
+            foreach (string typed in new[] { "seedInputField/InputField.set_text 3", "tilesInputField/InputField.set_text 1",
+                "coinsInputField/InputField.set_text 100", "easySlider/Slider.set_value 0", "mediumSlider/Slider.set_value 0" })
+            {
+                run.Do("call " + typed);
+            }
+            run.Do("call DailyChallengeSetupGui.SliderValueChanged");
+            run.Do("call DailyChallengeSetupGui.ButtonGo");
+            run.Do("wait 6");
+            Assert.Equal("daily_hard2", DailyChallengeBuilder.Instance.generatedSections.Single().name);
+            LevelData level = GameController.Instance.levelController.level.data;
+            Assert.Equal(10, level.ListPickups(0, level.tiles.GetLength(1), PickupType.Coin).Count);
+
+            run.Do("call BallController.set_DebugInvincible true");
+            run.Do("tap");
+            run.Do("wait 10");
+            Assert.Equal(GameState.FinishedSuccess, GameController.Instance.state);
+            Assert.Equal(10, GameController.Instance.PlayStats.NumberOfCoinsCollected);
+            // The glass the ball dropped through broke in sight of the camera.
+            Tile glass = GameController.Instance.levelController.level.GetTiles().Single(t => t.data.type == TileType.GlassBreak);
+            Assert.Equal(0f, glass.glassSprite.color.a);
         }
     }
 

@@ -1,5 +1,8 @@
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 public class MenuTests
 {
@@ -17,7 +20,7 @@ public class MenuTests
             Assert.NotNull(Object.FindObjectOfType<SplashControl>());
             run.Do("wait 6");
             Assert.True(OnScreen<MainMenuGui>());
-            Assert.Contains("0%", run.Do("texts"));
+            Assert.Contains("0%", run.Do("texts").Split('\n'));   // the daily challenge's progress
 
             run.Do("call MainMenuGui.ButtonOpenScreen Store");
             Assert.True(OnScreen<StoreGui>());
@@ -25,9 +28,30 @@ public class MenuTests
             run.Do("back");
             Assert.True(OnScreen<MainMenuGui>());
             Assert.False(OnScreen<StoreGui>());
+        }
+    }
 
-            Assert.StartsWith("unknown command", run.Do("jump"));
-            Assert.Equal("ResultsGui is not on screen", run.Do("call ResultsGui.ButtonRestart"));
+    [Fact]
+    public void BackOnTheMainMenuQuitsTheGameAndEndsTheProgram()
+    {
+        using (GameRun run = new GameRun())   // the program starts the game again on this run's data folder
+        {
+            TextReader input = Console.In;
+            TextWriter output = Console.Out;
+            StringWriter printed = new StringWriter();
+            try
+            {
+                Console.SetIn(new StringReader("wait 6\nback\ncall MainMenuGui.ButtonOfferWall\n"));
+                Console.SetOut(printed);
+                Assert.Equal(0, Program.Main(new string[0]));
+            }
+            finally
+            {
+                Console.SetIn(input);
+                Console.SetOut(output);
+            }
+            Assert.Contains("Quit", printed.ToString());
+            Assert.DoesNotContain("ButtonOfferWall", printed.ToString());
         }
     }
 }

@@ -37,7 +37,7 @@ public class MusicTests
                 // The voice maker: unlocked for its 1000 coins, then opened on the first jump slot.
                 g.Do("call MusicSelectGui.ButtonShowVoiceMaker");
                 g.Do("call MusicSelectGui.ButtonShowVoiceMaker");
-                g.Do("call VoicemakerController.ButtonPressed Record");
+                g.Do("call recordButton/VoicemakerButtonPressed.OnPointerClick");
                 g.Do("wait 3");
                 string file = Path.Combine(g.DataPath, "Voice", "Jump001.wav");
                 byte[] written = File.ReadAllBytes(file);
@@ -78,7 +78,8 @@ public class MusicTests
                 g.Do("wait 7");
                 g.Do("call MainMenuGui.ButtonOpenScreen MusicSelect");
                 g.Do("call MusicSelectGui.ButtonShowVoiceMaker");
-                g.Do("call VoicemakerController.ButtonPressed Delete");
+                g.Do("wait 3");   // the slot's voice plays when shown: delete is locked until it ends
+                g.Do("call removeButton/VoicemakerButtonPressed.OnPointerClick");
                 Assert.False(File.Exists(file));
                 Assert.DoesNotContain(VoiceType.Jump001, SaveManager.Instance.ExistsVoiceMakers);
             }

@@ -72,10 +72,10 @@ namespace UnityEngine
             foreach (Behaviour b in World.behaviours.ToArray()) if (b.started && World.Live(b)) World.Call(b, method);
         }
 
-        // Steps frames for the given seconds of the unscaled clock.
+        // Steps frames for the given seconds of the unscaled clock (none once the game has quit).
         public static void Run(float seconds)
         {
-            for (int n = (int)Math.Ceiling(seconds / FixedDelta - 1e-3); n > 0; n--) Step();
+            for (int n = (int)Math.Ceiling(seconds / FixedDelta - 1e-3); n > 0 && !QuitRequested; n--) Step();
         }
 
         // The builder creates the scene's objects; their Awake/OnEnable run after it returns, as when Unity loads a scene.
@@ -108,13 +108,8 @@ namespace UnityEngine
         public static void SetKey(KeyCode key, bool down) { Input.Set(Input.keys, key, down); }
         public static void SetMouse(int button, bool down) { Input.Set(Input.mouse, button, down); }
         public static void SetMousePosition(Vector3 position) { Input.mousePosition = position; }
-        public static void SetAnyKey(bool down) { Input.anyKeyHeld = down; }
         public static void SetTouches(params Touch[] touches) { Input.touches = touches ?? new Touch[0]; }
         public static void SetAxis(string axisName, float value) { Input.axes[axisName] = value; }
-
-        // OnApplicationPause / OnApplicationFocus on the live behaviours, as when the app goes to the background and back.
-        public static void SetPause(bool paused) { Broadcast("OnApplicationPause", paused); }
-        public static void SetFocus(bool focused) { Broadcast("OnApplicationFocus", focused); }
 
         // OnApplicationQuit on the live behaviours, then PlayerPrefs are saved (once; Reset starts over).
         public static void Quit()

@@ -20,7 +20,6 @@ namespace UnityEngine
         internal static readonly Controls<KeyCode> keys = new Controls<KeyCode>();
         internal static readonly Controls<int> mouse = new Controls<int>();
         internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
-        internal static bool anyKeyHeld;
 
         // A press is seen by GetXDown in exactly the next frame, a release by GetXUp; a press and release between two frames gives both.
         internal static void Set<T>(Controls<T> c, T what, bool down)
@@ -32,7 +31,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             buttons.Clear(); keys.Clear(); mouse.Clear(); axes.Clear();
-            anyKeyHeld = false; touches = new Touch[0]; mousePosition = Vector3.zero;
+            touches = new Touch[0]; mousePosition = Vector3.zero;
         }
 
         public static bool GetButton(string buttonName) { return buttons.held.Contains(buttonName) || buttons.down.Contains(buttonName); }
@@ -44,7 +43,7 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button) { return mouse.up.Contains(button); }
         public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0f; }
         public static Vector3 mousePosition { get; internal set; }
-        public static bool anyKey { get { return anyKeyHeld || buttons.held.Count + keys.held.Count + mouse.held.Count > 0 || anyKeyDown; } }
+        public static bool anyKey { get { return buttons.held.Count + keys.held.Count + mouse.held.Count > 0 || anyKeyDown; } }
         public static bool anyKeyDown { get { return buttons.down.Count + keys.down.Count + mouse.down.Count > 0; } }
 
         internal static Touch[] touches = new Touch[0];
