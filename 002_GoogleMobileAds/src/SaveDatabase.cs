@@ -140,8 +140,15 @@ public class SaveDatabase : MonoBehaviour
         catch(System.Exception ex)
         {
             Logger.LogException(ex);
-            string bckContent = LoadContentFromFile(Plugin_Miririo.Instance.playerPrefsAdd(backupSaveFile));
-            loadedSaveData = Deserialize(bckContent);
+            try
+            {
+                string bckContent = LoadContentFromFile(Plugin_Miririo.Instance.playerPrefsAdd(backupSaveFile));
+                loadedSaveData = Deserialize(bckContent);
+            }
+            catch (System.Exception bckEx)
+            {
+                Logger.LogException(bckEx);
+            }
         }
 
         return loadedSaveData;

@@ -25,6 +25,14 @@ public class SaveTests
             run.Restart();
             run.Do("wait 6");
             Assert.Equal(20, SaveManager.Instance.GetTotalCollectedCoins());
+
+            // Damaged with no backup yet: the game starts on an empty save.
+            File.WriteAllText(save, "damaged");
+            File.Delete(Path.Combine(run.DataPath, "saveData_backup_"));
+            run.Restart();
+            run.Do("wait 6");
+            Assert.Equal(0, SaveManager.Instance.GetTotalCollectedCoins());
+            Assert.Contains("0%", run.Do("texts").Split('\n'));
         }
     }
 
