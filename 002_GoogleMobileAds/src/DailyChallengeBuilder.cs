@@ -53,6 +53,7 @@ public class DailyChallengeBuilder : MonoBehaviour
 	public LevelData Build(DailyChallengeData data)
 	{
 		random = new System.Random(data.seed);
+		generatedSections.Clear();
 		LevelData currentData = CreateWarmup(5);
 		int totalTilesCount = 0;
 		while (totalTilesCount < data.numberOfTiles)

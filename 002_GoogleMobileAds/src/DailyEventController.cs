@@ -153,10 +153,11 @@ public class DailyEventController : MonoBehaviour
 		}
 
 		DateTime previousDateTime = DateTime.FromBinary(previousTime);
-		// Moves the previous launch to hourWhenDayChange on its own date, then counts whole days
-		// elapsed. A launch at 23:00, with the hour set to 0 and the current time 01:00 the next
-		// day, is 25 hours, so the result is 1.
+		// Moves the previous launch back to the last hourWhenDayChange at or before it, then counts
+		// whole days elapsed. A launch at 23:00, with the hour set to 0 and the current time 01:00 the
+		// next day, is 25 hours, so the result is 1.
 		DateTime previousDateWithTimeSet = new DateTime(previousDateTime.Year, previousDateTime.Month, previousDateTime.Day, hourWhenDayChange, 0, 0);
+		if (previousDateWithTimeSet > previousDateTime) previousDateWithTimeSet = previousDateWithTimeSet.AddDays(-1);
 		return (Now - previousDateWithTimeSet).Days;
 	}
 }

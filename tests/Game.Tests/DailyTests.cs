@@ -90,6 +90,14 @@ public class DailyTests
         }
     }
 
+    [Fact]
+    public void ALaunchBeforeTheHourTheDayChangesBelongsToThePreviousDay()
+    {
+        DateTime now = DateTime.Now;
+        DailyEventController.hourWhenDayChange = now.Hour;
+        Assert.Equal(1, DailyEventController.DaysSincePreviousTime(now.AddHours(-1).ToBinary()));
+    }
+
     static string Layout(LevelData data)
     {
         StringBuilder s = new StringBuilder();
