@@ -3,7 +3,7 @@
  * walks T's public fields, skipping constants and nulls. Values whose types implement
  * ICloneableClass are copied through their own Clone, and any other value is assigned as the same
  * reference or boxed value. Arrays are copied shallowly with Array.Clone, and other collections
- * are rebuilt element by element as a List<T> or LinkedList<T>.
+ * are rebuilt element by element as a List<T> or LinkedList<T> where the field can hold one.
  */
 using System;
 using System.Reflection;
@@ -92,7 +92,7 @@ public static class ClassCloneCreator
  
     public static T Clone<T>(T t) where T : new()
     {
-        T newClass = new T();
+        object newClass = new T();
         foreach(FieldInfo fieldInfo in typeof(T).GetFields())
         {
             if (fieldInfo.IsLiteral || fieldInfo.GetValue(t) == null)
@@ -118,7 +118,13 @@ public static class ClassCloneCreator
                 ICollection newCollection;
                 // Any IList, whatever its concrete type, comes back as a List<T> of cloned
                 // elements.
-                if (IsIList(collection))
+                if (!fieldInfo.FieldType.IsInstanceOfType(GetLinkedList(type)) && !IsIList(collection))
+                {
+                    // A queue, stack or dictionary field, which a LinkedList cannot fill, keeps the same
+                    // collection, as any other value does.
+                    newCollection = collection;
+                }
+                else if (IsIList(collection))
                 {
                     newCollection = GetList(type);
                     foreach(object o in collection) 
@@ -145,6 +151,6 @@ public static class ClassCloneCreator
                 fieldInfo.SetValue(newClass, newCollection);
             }
         }
-        return newClass;
+        return (T)newClass;
     }
 }

@@ -471,10 +471,6 @@ public class Server_Miririo : MonoBehaviour
         {
             if (postion != string.Empty)
             {
-                if (File.Exists(Application.persistentDataPath + "/" + keyword + ".qinsorce"))
-                {
-                    File.Delete(Application.persistentDataPath + "/" + keyword + ".qinsorce");
-                }
                 WWW pngwww = new WWW(postion);
                 yield return pngwww;
 
@@ -485,6 +481,10 @@ public class Server_Miririo : MonoBehaviour
                     {
                         if (pngwww.texture != null)
                         {
+                            if (File.Exists(Application.persistentDataPath + "/" + keyword + ".qinsorce"))
+                            {
+                                File.Delete(Application.persistentDataPath + "/" + keyword + ".qinsorce");
+                            }
                             byte[] byt = pngwww.texture.EncodeToPNG();
                             File.WriteAllBytes(Application.persistentDataPath + "/" + keyword + ".qinsorce", byt);
                             PlayerPrefs.SetString("LoadPNG" + keyword, Application.persistentDataPath + "/" + keyword + ".qinsorce");

@@ -1,7 +1,8 @@
 /*
  * Keeps two switches, debug and log, each stored as a text resource that holds "1" for on; any
- * other text, or a missing resource, reads as off. Reading IsDebug or IsLog loads the resource
- * through Resources.Load and refreshes the cached active or activeLog field. Setting either one
+ * other text, or a missing resource, reads as off. Reading IsDebug or IsLog reads the file a set
+ * wrote, else loads the resource through Resources.Load, and refreshes the cached active or
+ * activeLog field. Setting either one creates the file's folder if needed and
  * writes "1" or "0" into the matching file and updates the cache. The static constructor reads
  * both switches once, so the fields hold values on first access.
  */
@@ -58,9 +59,10 @@ public static void Awake()
             {
                 debugFileInit();
                 TextAsset asset = (TextAsset)Resources.Load("debugMode");
-                if (asset != null)
+                if (asset != null || File.Exists(debugPath))
                 {
-                    string content = asset.text;
+                    // The file a set wrote comes before the loaded resource, which keeps its old text.
+                    string content = File.Exists(debugPath) ? File.ReadAllText(debugPath) : asset.text;
                     // The comparison is exact, so "1" followed by a line break reads as false.
                     active = content == "1" ? true : false;
                     
@@ -73,6 +75,7 @@ public static void Awake()
             {
                 debugFileInit();
                 
+                Directory.CreateDirectory(Path.GetDirectoryName(debugPath));
                 File.WriteAllText(debugPath, (value == true ) ? "1" : "0");
                 active = value;
             }
@@ -84,9 +87,10 @@ public static void Awake()
             {
                 logFileInit();                
                 TextAsset asset = (TextAsset)Resources.Load("logMode");
-                if (asset != null)
+                if (asset != null || File.Exists(logPath))
                 {
-                    string content = asset.text;
+                    // The file a set wrote comes before the loaded resource, which keeps its old text.
+                    string content = File.Exists(logPath) ? File.ReadAllText(logPath) : asset.text;
                     // The same exact match as the debug switch: only the text "1" turns logging
                     // on.
                     activeLog = content == "1" ? true : false;
@@ -100,6 +104,7 @@ public static void Awake()
             {
                 debugFileInit();
                 
+                Directory.CreateDirectory(Path.GetDirectoryName(logPath));
                 File.WriteAllText(logPath, (value == true ) ? "1" : "0");
                 activeLog = value;
             }
