@@ -315,6 +315,7 @@ namespace GarvaLor
                 WanBa_SDKCall_JS(pcmdJson);
             } else {
                 PlayerPrefs.SetString("gamedata", gamedataJson);
+                SaveGameData_CB(1);
             }
 
 

@@ -198,11 +198,11 @@ namespace GarvaLor
                 {
                     gamedata = PlayerPrefs.GetString("gamedata");
                     maxscore = PlayerPrefs.GetInt("maxscore");
+                }
 
-                    if (this.onFBLoadGameDataCB != null)
-                    {
-                        this.onFBLoadGameDataCB(maxscore, gamedata);
-                    }
+                if (this.onFBLoadGameDataCB != null)
+                {
+                    this.onFBLoadGameDataCB(maxscore, gamedata);
                 }
 
             }
@@ -563,6 +563,11 @@ namespace GarvaLor
             else
             {
                 Debug.Log("invite_cb is called in C#.");
+                if (this.inviteCallback != null)
+                {
+                    this.inviteCallback(num == 1);
+                    this.inviteCallback = null;
+                }
             }
         }
         #endregion
