@@ -176,7 +176,7 @@ public class GameGuiController : MonoBehaviour
         GameController.Instance.EndShiledSelect();
         GameGuiController.Instance.SetBackground(false, 0.3f);
         gameGuiPanelManager.OpenPanel(ingamePanel, null);
-        GameController.Instance.onInitialized();
+        if (GameController.Instance.state == GameState.Initialized) GameController.Instance.onInitialized();
     }
     #region create new Menu
     public void GotoStoreGUI()

@@ -106,4 +106,28 @@ public class StoreTests
             Assert.Equal(GameState.FinishedFailed, GameController.Instance.state);
         }
     }
+
+    [Fact]
+    public void TheStoreLeftAfterAGameWithTheForeverShieldDoesNotInitializeTheGameAgain()
+    {
+        using (GameRun run = new GameRun())
+        {
+            run.Do("wait 7");
+            Save.RegisterTutorialCompleted();
+            PlayerPrefs.SetInt(Plugin_Miririo.Instance.playerPrefsAdd("shieldForever"), 1);
+            run.Do("call MainMenuGui.ButtonPlayPressed");
+            run.Do("call LevelSelectGui.ButtonStagePressed 0");
+            run.Do("wait 4");
+            run.Do("call TutorialPopupGui.ButtonOkPressed");
+            run.Do("wait 1");
+            run.Do("tap");
+            run.Do("wait 12");
+            run.Do("back");                                    // the pack-unlocked popup
+            run.Do("call ResultsGui.ButtonSlotMachine");
+            run.Do("call SlotmachineGui.ButtonMoreCoinsPressed");
+            run.Do("back");                                    // the store's back: GameGuiController.ShieldBack
+            run.Do("wait 1");
+            Assert.DoesNotContain("Tap on the beat", run.Do("texts"));   // the stage's tutorial popup, opened again
+        }
+    }
 }
