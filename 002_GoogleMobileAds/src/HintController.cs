@@ -39,6 +39,7 @@ public class HintController : MonoBehaviour
 	{
 		state = newState;
 		this.switchOn = switchOn;
+		hints = new string[0];
 		
 		foreach (ConfigDatabase.MusicSelectHint hint in ConfigDatabase.Instance.musicSelectHints)
 		{

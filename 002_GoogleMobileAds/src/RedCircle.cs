@@ -26,7 +26,7 @@ public class RedCircle : MonoBehaviour
 
 		Vector3 screenPoint = GameController.Instance.cameraController.gameCamera.WorldToScreenPoint(ballPosition);
 
-		Vector3 backgroundPosition = backgroundCamera.ScreenToWorldPoint(screenPoint) + new Vector3(100f, 50f);
+		Vector3 backgroundPosition = backgroundCamera.ScreenToWorldPoint(screenPoint);
 
 		redCircle.transform.position = backgroundPosition;
 		redCircle.gameObject.SetActive(true);
