@@ -466,13 +466,13 @@ public class Ball : MonoBehaviour
 		
 	public void SetWillCheckpoint(TileData tileData, float checkpointAtT = 0f)
 	{
-		if(willPickUp != null)
+		if(willCheckpoint != null)
 		{
-			//Pokud se tam objevi novy checkpoint bez toho, ze by se pickup destand, mame pickupnout tenhle
-			PickUpNow();
+			//Pokud se tam objevi novy checkpoint bez toho, ze by se checkpoint destal, mame ulozit tenhle
+			CheckpointNow();
 		}
 
-		// Replaces any pending checkpoint, which then fires at checkpointAtT.
+		// A pending checkpoint is saved first; the new one then fires at checkpointAtT.
 		this.willCheckpoint = tileData;
 		this.checkpointAtT = checkpointAtT;
 	}

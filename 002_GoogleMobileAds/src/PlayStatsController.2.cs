@@ -202,7 +202,7 @@ public partial class PlayStatsController : MonoBehaviour {
             }
         }
 
-        PluginManager.Instance.Analytics.IncrementEvent(GooglePlayEvents.StarsEarned.ToString(), Mathf.Abs(currentStars - previousStars));
+        PluginManager.Instance.Analytics.IncrementEvent(GooglePlayEvents.StarsEarned.ToString(), Mathf.Max(0, currentStars - previousStars));
     }
 
     private int PointsToStars(int points) {
@@ -273,7 +273,9 @@ public partial class PlayStatsController : MonoBehaviour {
             break;
         }
 
-        PluginManager.Instance.Analytics.LogEvent(playEvent.ToString(), null, false);
+        if(success) {
+            PluginManager.Instance.Analytics.LogEvent(playEvent.ToString(), null, false);
+        }
     }
 
     private void SendDailyAnalytics(bool success) {

@@ -28,7 +28,7 @@ public class shieldItem
                 item.coinNumber = 80;
                 item.isCoin = true;
                 item.isPrice = false;
-                item.itemQuality = preGameStore.shield1;
+                item.itemQuality = preGameStore.shield2;
                 item.life = 2;
                 item.rmbNumber = 0;
                 break;
@@ -36,7 +36,7 @@ public class shieldItem
                 item.coinNumber = 100;
                 item.isCoin = true;
                 item.isPrice = false;
-                item.itemQuality = preGameStore.shield1;
+                item.itemQuality = preGameStore.shield3;
                 item.life = 3;
                 item.rmbNumber = 0;
                 break;
@@ -44,7 +44,7 @@ public class shieldItem
                 item.coinNumber = 0;
                 item.isCoin = false;
                 item.isPrice = true;
-                item.itemQuality = preGameStore.shield1;
+                item.itemQuality = preGameStore.shield3Forever;
                 item.life = 3;
                 item.rmbNumber = 18;
                 break;

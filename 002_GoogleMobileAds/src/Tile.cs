@@ -368,7 +368,7 @@ public class Tile : MonoBehaviour, IComparable
     float startTime = Time.time;
     float duration = 0.12f;
     Vector3 originalLocalPosition = base.transform.localPosition;
-    Vector2 originalSizeDelta = this.cylinderSprite.rectTransform.sizeDelta;
+    Vector2 originalSizeDelta = this.cylinderSprite != null ? this.cylinderSprite.rectTransform.sizeDelta : Vector2.zero;
     while (Time.time < startTime + duration)
     {
       float t = Mathf.InverseLerp(startTime, startTime + duration, Time.time);
