@@ -401,6 +401,14 @@ public class NativeSourceManager : MonoBehaviour
         {
             return null;
         }
+        foreach (NativeMusicSource music in new List<NativeMusicSource>(musicSourceList))
+        {
+            if (music.type == type && !music.IsPlaying() && !music.IsPaused())
+            {
+                musicSourceList.Remove(music);
+                Destroy(music.audioSource.gameObject);
+            }
+        }
         NativeMusicSource soundSource = new NativeMusicSource(entryData.sourcePrefab, this, transform, type, musicCuts);
         musicSourceList.Add(soundSource);
         return soundSource;

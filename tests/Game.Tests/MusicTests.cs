@@ -29,9 +29,11 @@ public class MusicTests
                 g.Do("call SaveManager.RegisterTutorialCompleted");
                 g.Do("call SaveManager.AddCoinsOutsideOfStage 1300");
                 g.Do("call MainMenuGui.ButtonOpenScreen MusicSelect");
-                for (int i = 0; i < 3; i++) g.Do("call MusicSelectGui.ButtonNextMusic");
+                for (int i = 0; i < 9; i++) g.Do("call MusicSelectGui.ButtonNextMusic");   // a round of the six songs, on to the fourth
                 Assert.Contains("Night Run", g.Do("texts"));
                 Assert.Equal(new[] { "Sample02" }, Playing().Where(a => a.name.StartsWith("Sample")).Select(a => a.name));
+                string[] samples = UnityEngine.Object.FindObjectsOfType<AudioSource>().Where(a => a.name.StartsWith("Sample")).Select(a => a.name).ToArray();
+                Assert.Equal(samples.Distinct(), samples);   // a song played again frees its stopped source: one a song
                 g.Do("call MusicSelectGui.ButtonBuyMusic");
 
                 // The voice maker: unlocked for its 1000 coins, then opened on the first jump slot.
