@@ -144,7 +144,7 @@ public static class AndroidNativeAudioPlayer
 
         if (soundID == 0)
         {
-            soundID = CreateSoundIdByClipName(ID, audioType);
+            return;
         }
 
         int streamId = AndroidNativeAudio.play(soundID, volume, volume, priority, loop, rate, audioType);
@@ -245,7 +245,7 @@ public static class AndroidNativeAudioPlayer
     /// <param name="audioType">sound audio type</param>
     public static void Unload(string ID, NativeAudioType audioType)
     {
-        int soundID = GetStreamIdByClipName(ID, audioType);
+        int soundID = GetSoundIdByClipName(ID, audioType);
 
         if (soundID != 0)
         {
