@@ -135,7 +135,7 @@ public class NativeAudioSource : IBeatListener
 	public virtual void LeavingBeat(int beatIndex, float beatTime) { }
 
 	public bool IsAndroidAudio(bool musicCuts) {
-		return ((PlatformChecker.PlatformType == PlatformTypes.iOS_Google) || (PlatformChecker.PlatformType == PlatformTypes.iOS_Apple)) && musicCuts;
+		return ((PlatformChecker.PlatformType == PlatformTypes.Android) || ((int?)PlatformChecker.PlatformType == -100)) && musicCuts;
 	}
 
 	public bool IsLoop() {
@@ -194,7 +194,7 @@ public class NativeAudioSource : IBeatListener
 			var volume = GetVolume();
 			step = t + 0.33f;
 
-			if ((fadeIn && volume < gameVolume) || (!fadeIn && volume > 0)) {
+			if ((fadeIn && volume < gameVolume * defaultVolume) || (!fadeIn && volume > 0)) {
 				if (fadeIn) {
 					if (nextFadeIn != this) break;
 					SetVolume(Mathf.Lerp(myVolume, gameVolume, t));
@@ -210,8 +210,8 @@ public class NativeAudioSource : IBeatListener
 					break;
 				}
 				Mute(!fadeIn, true);
-				if (fadeIn) SetVolume(GetVolume());
-				onEndFadeIn();
+				if (fadeIn) SetVolume(gameVolume);
+				if (fadeIn) onEndFadeIn();
 				break;
 			}
 		}
