@@ -201,7 +201,7 @@ public class NativeMusicSource : NativeAudioSource {
 	}
 
 	public void OnPause () {
-		base.Resume();
+		base.Pause();
 	}
 
 	public void OnResume () {
@@ -327,7 +327,7 @@ public class NativeMusicSource : NativeAudioSource {
 					}
 					
 					if (cuts.nextMusicCuts.beat == (beatIndex) / beatPackValue) {
-						StartCoroutine(StartNextBeat(true));
+						StartCoroutine(StartNextBeat(true, cuts));
 						break;
 					}
 					
