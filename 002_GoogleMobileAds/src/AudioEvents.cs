@@ -431,11 +431,11 @@ public class AudioEvents : MonoBehaviour
         }
         else
         {
-            float pitch;
+            float pitch, voicePitch;
             SoundType? type = characterSoundsManager.GetSoundType(SaveManager.Instance.GetUsedCharacter(), action, out pitch);
             if (type != null)
             {
-                VoiceType? voice = GetEqualsVoice(type.Value, out pitch);
+                VoiceType? voice = GetEqualsVoice(type.Value, out voicePitch);
 
                 if (voice != null && jumpVoiceList.Contains(voice.Value) && ExitsVoice(voice.Value))
                 {

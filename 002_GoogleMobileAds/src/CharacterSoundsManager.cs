@@ -272,7 +272,7 @@ public class CharacterSounds {
 		int maxIndex = 0;
 		for (int i = 0; i < characterSoundList.Length; i++) {
 			if (characterSoundList[i].eventType == action) {
-				if (maxIndex <= index && maxIndex + characterSoundList[i].sound.Length >= index) {
+				if (maxIndex <= index && maxIndex + characterSoundList[i].sound.Length > index) {
 					return characterSoundList[i].applyPitchList;
 				} else {
 					maxIndex += characterSoundList[i].sound.Length;

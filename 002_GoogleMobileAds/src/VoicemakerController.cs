@@ -182,6 +182,7 @@ public class VoicemakerController : MonoBehaviour
 			audioSource.pitch = UnityEngine.Random.Range(entry.minPitch, entry.maxPitch);
 			slideAnimationController.StartPlayAndRecordAnimation(Time.time, (audioClip.length * (1f / audioSource.pitch)));
 			audioSource.Play();
+			www.Dispose();
 		}
 		catch(Exception e)
 		{

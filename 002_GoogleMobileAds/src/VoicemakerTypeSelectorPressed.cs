@@ -1,7 +1,7 @@
 /*
  * A voice-type selector button: when it is clicked and interactable, it sends its voice type and
  * index to the controller. The button and ButtonController fall back to components on the same
- * object. On iOS, OnClick is also hooked to the button's onClick event.
+ * object. On iOS, OnClick is hooked to the button's onClick event instead of the pointer-click handler.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -49,6 +49,9 @@ public class VoicemakerTypeSelectorPressed : MonoBehaviour, IPointerClickHandler
 
 	public void OnPointerClick(PointerEventData eventData)
 	{
-		OnClick();
+		if(PlatformChecker.PlatformType != PlatformTypes.IOS)
+		{
+			OnClick();
+		}
 	}
 }
