@@ -603,6 +603,7 @@ public class CharacterSelectGui : MenuPanel
 		}
 		else if (this.animationType == AnimationState.End)
 		{
+			this.StopAllCoroutines();
 			this.StartCoroutine(this.EndAnimation(panel));
             this.characterList[this.selectedCharacter].StartEndAnimation(true);
         }

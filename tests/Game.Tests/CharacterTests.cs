@@ -62,8 +62,13 @@ public class CharacterTests
             SwipeToSmurf(run);
             run.Do("call CharacterSelectGui.BuySelectedCharacter");
             Assert.Equal(CharacterId.Smurf, Save.GetUsedCharacter());
+            // Back starts the end animation; skipping it ends it: the machine's next part never plays.
+            Animator machine = GameObject.Find("Start Machine").GetComponent<CharacterSelectMachine>().animator;
             run.Do("back");
+            run.Do("wait 0.3");
+            run.Do("call CharacterSelectGui.SkipAnimation MainMenu");
             run.Do("wait 5");
+            Assert.DoesNotContain("felszippant", machine.played);
             run.Do("call MainMenuGui.ButtonPlayPressed");
             run.Do("wait 3");
             Assert.Equal("ball_smurf", Object.FindObjectOfType<BallSpriteAnimation>().image.sprite.name);
