@@ -550,12 +550,14 @@ public class MainMenuGui : MenuPanel
             Server_Miririo.Instance.ShowedIMAD = true;
             FindObjectOfType<PanelManager>().ImShow.SetActive(true);
             Transform image = FindObjectOfType<PanelManager>().ImShow.transform.FindChild("image");
+            image.GetComponent<Button>().onClick.RemoveListener(clickToDowload);
             image.GetComponent<Button>().onClick.AddListener(clickToDowload);
             if (Server_Miririo.Instance.texture2D != null)
             {
                 Sprite sp = Sprite.Create(Server_Miririo.Instance.texture2D, new Rect(0, 0, Server_Miririo.Instance.texture2D.width, Server_Miririo.Instance.texture2D.height), new Vector2(0.5f, 0.5f));
                 image.GetComponent<Image>().sprite = sp;
             }
+            FindObjectOfType<PanelManager>().ImShow.transform.FindChild("close").GetComponent<Button>().onClick.RemoveListener(clickToClose);
             FindObjectOfType<PanelManager>().ImShow.transform.FindChild("close").GetComponent<Button>().onClick.AddListener(clickToClose);
         }
     }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -28,6 +29,34 @@ public class MenuTests
             run.Do("back");
             Assert.True(OnScreen<MainMenuGui>());
             Assert.False(OnScreen<StoreGui>());
+        }
+    }
+
+    [Fact]
+    public void ThePromoOpensItsLinkOnceAfterTheMenuOpenedSeveralTimes()
+    {
+        using (GameRun run = new GameRun())
+        {
+            PlayerPrefs.SetString("ImShow", "1");   // a promo the server sent on an earlier start
+            run.Do("wait 7");
+            for (int i = 0; i < 2; i++)
+            {
+                run.Do("call MainMenuGui.ButtonOpenScreen Store");
+                run.Do("back");
+                run.Do("wait 2");
+            }
+            TextWriter output = Console.Out;
+            StringWriter printed = new StringWriter();
+            try
+            {
+                Console.SetOut(printed);
+                Object.FindObjectOfType<PanelManager>().ImShow.transform.FindChild("image").GetComponent<Button>().onClick.Invoke();   // a tap on it
+            }
+            finally
+            {
+                Console.SetOut(output);
+            }
+            Assert.Single(printed.ToString().Split('\n'), l => l.StartsWith("OpenURL"));
         }
     }
 
