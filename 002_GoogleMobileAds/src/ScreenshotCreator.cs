@@ -36,7 +36,7 @@ public class ScreenshotCreator : MonoBehaviour {
         yield return new WaitForEndOfFrame();
         Texture2D screenShot = CaptureFromAllCamera();
         SaveImage(screenShot);
-        
+        Destroy(screenShot);
         isTakingScreenshot = false;
     }
 
@@ -46,7 +46,6 @@ public class ScreenshotCreator : MonoBehaviour {
             camerasInOrder[i].targetTexture = rt;
             camerasInOrder[i].Render();
          
-            camerasInOrder[i].targetTexture.DiscardContents();
             camerasInOrder[i].targetTexture = null;
         }
         RenderTexture.active = rt;
