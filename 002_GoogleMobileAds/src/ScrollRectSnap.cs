@@ -63,7 +63,7 @@ public class ScrollRectSnap : MonoBehaviour {
 		scroll = gameObject.GetComponent<ScrollRect> ();
 		scroll.inertia = true;
 
-		if (screens > 0) {
+		if (screens > 1) {
 			// Pages are spread over 0..1; e.g. screens = 5 gives stepSize 0.25 and points 0, 0.25,
 			// 0.5, 0.75, 1.
 			points = new float[screens];	
@@ -221,7 +221,7 @@ public class ScrollRectSnap : MonoBehaviour {
 			// speeds under 1 count as zero, and Negative treats zero as the positive direction.
 			if (Mathf.Abs (array [index] - f) < distance) {
 				//not easy to explain... but these if statements are litte wierd, this is what made sense to me 
-				if ((Negative(f - array [index]) == Negative(horizontalDirection)) || isDragEnd ||Mathf.Abs (array [index] - f)< Mathf.Abs(array[1]-array[0])/4f) {
+				if ((Negative(f - array [index]) == Negative(horizontalDirection)) || isDragEnd ||Mathf.Abs (array [index] - f)< stepSize/4f) {
 					distance = Mathf.Abs (array [index] - f);
 					output = index;
 				}
