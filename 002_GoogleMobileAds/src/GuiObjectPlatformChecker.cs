@@ -66,7 +66,7 @@ public class GuiObjectPlatformChecker : MonoBehaviour
 		
 		foreach (var platform in disabledPlatformTypes)
 		{
-			showGuiObject = !EnabledPlatformType.ValidPlatform(platform);
+			showGuiObject &= !EnabledPlatformType.ValidPlatform(platform);
 			if (!showGuiObject)
 			{
 				break;
