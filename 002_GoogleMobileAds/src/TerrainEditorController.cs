@@ -101,7 +101,7 @@ public class TerrainEditorController : MonoBehaviour
         {
             if (selectActive && !TerrainEditorCameraController.Instance.cameraMoving)
             {
-                Vector3 mousePos = Input.GetTouch(0).position;
+                Vector3 mousePos = Input.touchCount > 0 ? (Vector3)Input.GetTouch(0).position : Input.mousePosition;
                 float distance = gameObjectCanvas.transform.position.z - this.mainCamera.transform.position.z;
                 Vector3 newPos = new Vector3(mousePos.x, mousePos.y, distance);
                 if (newPos.y >= Blocker.y)
