@@ -647,8 +647,8 @@ public class TerrainEditorPanelController : MonoBehaviour
     /// Runs only while an input field has focus, which InputFieldActive marks by clearing
     /// selectActive. An existing entry is overwritten only when the value parses and lies in 0 to
     /// checkpointCosts.Length - 1. If the position has no entry yet, one is added with whatever
-    /// checkpointValue holds: the parsed number, or -1 if parsing threw. For example, "abc" logs
-    /// the exception and stores -1 for a new position.
+    /// checkpointValue holds: the parsed number if it lies in that range, else -1. For example, "abc"
+    /// logs the exception and stores -1 for a new position.
     /// </summary>
     public void OnChacngeCheckpointInputField()
     {
@@ -675,6 +675,7 @@ public class TerrainEditorPanelController : MonoBehaviour
             else
             {
                 Logger.LogError("Hibás érték: " + checkpointValue);
+                checkpointValue = -1;
             }
         }
         catch (System.Exception e)
@@ -851,9 +852,9 @@ public class TerrainEditorPanelController : MonoBehaviour
                             //replace
                             if (TerrainEditorController.Instance.level.GetTile(newTile.position) != null)
                             {
-                                // With deleteAll false, this removes only the tile at the selected
-                                // position.
-                                Delete(false, false);
+                                // Removes only the tile at the target cell, which the ceiling
+                                // spike replaces; the selected tile stays.
+                                TerrainEditorController.Instance.level.DestroyTileAtPosition(newTile.position);
                             }
 
                             TerrainEditorController.Instance.level.CreateTile(newTile);
@@ -867,7 +868,7 @@ public class TerrainEditorPanelController : MonoBehaviour
                             //replace
                             if (TerrainEditorController.Instance.level.GetTile(newTile.position) != null)
                             {
-                                Delete(false, false);
+                                TerrainEditorController.Instance.level.DestroyTileAtPosition(newTile.position);
                             }
 
                             TerrainEditorController.Instance.level.CreateTile(newTile);

@@ -67,4 +67,41 @@ public class EditorTests
             Assert.True(Object.FindObjectOfType<MainMenuGui>().isActiveAndEnabled);
         }
     }
+    [Fact]
+    public void AMouseClickSelectsAndACeilingSpikeOrACheckpointValueChangesOnlyItsOwnCell()
+    {
+        using (GameRun run = new GameRun())
+        {
+            run.Do("wait 7");
+            run.Do("call MainMenuGui.ButtonEditorPressed");
+            run.Do("wait 2");
+            run.Do("call MainMenuPanelController.StartTerrainEditor");
+            run.Do("wait 2");
+            // Basic at (0, 1); a mouse released with no touch (a desktop) selects (0, 3): Basic there.
+            run.Do("key Alpha1");
+            run.Do("key C");
+            Engine.SetMousePosition(new Vector3(50, 225, 0));
+            Engine.SetMouse(0, true);
+            Engine.Step();
+            Engine.SetMouse(0, false);
+            Engine.Step();
+            run.Do("key C");
+            Assert.Equal("Basic(0, 1) Basic(0, 3)", Editor());
+
+            // From (0, 1), a ceiling spike replaces the tile at (0, 3); the Basic at (0, 1) stays.
+            run.Do("click 50 45");
+            run.Do("key Alpha3");
+            run.Do("key C");
+            Assert.Equal("Basic(0, 1) CeilingSpike(0, 3)", Editor());
+
+            // A checkpoint at (1, 1) given 9, past its 3 prices: refused, no price stored.
+            foreach (string command in new[] { "key Alpha1", "key RightArrow", "key UpArrow", "key UpArrow", "key UpArrow", "key UpArrow", "key C", "call TerrainEditorPanelController.InputFieldActive",
+                "call InputField.set_text 9", "call TerrainEditorPanelController.OnChacngeCheckpointInputField", "call TerrainEditorPanelController.InputFieldDeactive" })
+            {
+                run.Do(command);
+            }
+            Assert.Contains("Checkpoint(1, 1)", Editor());
+            Assert.Equal(-1, TerrainEditorController.Instance.checkpointValues[new Position(1, 1)]);
+        }
+    }
 }
