@@ -56,6 +56,7 @@ public class LevelController : MonoBehaviour, IBeatListener {
 		GameController.Instance.onBallKilled += OnBallKilled;
 		GameController.Instance.onBallFinished += OnBallFinished;
 		GameController.Instance.onInitialized += OnGameInitialized;
+		GameController.Instance.onGameEnded += OnGameEnded;
 	}
 	
 	private void OnGameInitialized() {
@@ -87,6 +88,7 @@ public class LevelController : MonoBehaviour, IBeatListener {
 		GameController.Instance.onBallKilled -= OnBallKilled;
 		GameController.Instance.onBallFinished -= OnBallFinished;
 		GameController.Instance.onInitialized -= OnGameInitialized;
+		GameController.Instance.onGameEnded -= OnGameEnded;
 	}
 
 	private void OnMovingTileMoved(MovingTile movingTile) {
