@@ -100,11 +100,11 @@ if (directoryType == DirectoryType.ResourcesDirectory && File.Exists(GetPath(Dir
 string path = GetPath(directoryType, fileType) + "/" + fileName + GetExtersion(fileType);
 
 string content = null;
-// At play time, a resource is read by its path inside Resources, LevelSaveFiles/<name>, without an
-// extension; if it is missing, FileNotExistsEvent is raised and null is returned.
+// At play time, a resource is read by its path inside Resources, LevelSaveFiles/<name> (a backup: its
+// Backups subfolder), without an extension; if it is missing, FileNotExistsEvent is raised and null is returned.
 if (directoryType == DirectoryType.ResourcesDirectory && Application.isPlaying)
 {
-TextAsset resource = (TextAsset)Resources.Load(levelPath + "/" + fileName);
+TextAsset resource = (TextAsset)Resources.Load((fileType == FileType.LevelBackup ? levelBackupPath : levelPath) + "/" + fileName);
 if (resource != null)
 {
 string resourceContent = resource.text;
