@@ -689,13 +689,16 @@ public class TerrainEditorPanelController : MonoBehaviour
         }
     }
 
+    private Coroutine warningCoroutine;
+
     /// <summary>
-    /// Shows the message and clears it after four seconds.
+    /// Shows the message and clears it after four seconds; a newer message restarts the four seconds.
     /// </summary>
     public void WarningToStatusBar(string message)
     {
         warningLabel.text = message;
-        StartCoroutine(warningAnimation(4));
+        if (warningCoroutine != null) StopCoroutine(warningCoroutine);
+        warningCoroutine = StartCoroutine(warningAnimation(4));
     }
 
     IEnumerator warningAnimation(float time)
@@ -1155,7 +1158,7 @@ public class TerrainEditorPanelController : MonoBehaviour
     public void SendLevel()
     {
         if (Save())
-            Application.OpenURL("mailto:level.designer@studio.example?subject=" + saveNameInputField.text + "&body=" + TilesToString());
+            Application.OpenURL("mailto:level.designer@studio.example?subject=" + System.Uri.EscapeDataString(saveNameInputField.text) + "&body=" + TilesToString());
     }
 
     private string TilesToString()
