@@ -67,6 +67,7 @@ public class EditorTests
             Assert.True(Object.FindObjectOfType<MainMenuGui>().isActiveAndEnabled);
         }
     }
+
     [Fact]
     public void AMouseClickSelectsAndACeilingSpikeOrACheckpointValueChangesOnlyItsOwnCell()
     {
