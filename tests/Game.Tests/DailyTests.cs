@@ -95,7 +95,9 @@ public class DailyTests
     {
         DateTime now = DateTime.Now;
         DailyEventController.hourWhenDayChange = now.Hour;
-        Assert.Equal(1, DailyEventController.DaysSincePreviousTime(now.AddHours(-1).ToBinary()));
+        int days = DailyEventController.DaysSincePreviousTime(now.AddHours(-1).ToBinary());
+        DailyEventController.hourWhenDayChange = 0;
+        Assert.Equal(1, days);
     }
 
     static string Layout(LevelData data)
