@@ -46,6 +46,7 @@ public class ScreenshotCreator : MonoBehaviour {
             camerasInOrder[i].targetTexture = rt;
             camerasInOrder[i].Render();
          
+            camerasInOrder[i].targetTexture.DiscardContents(false, true);
             camerasInOrder[i].targetTexture = null;
         }
         RenderTexture.active = rt;

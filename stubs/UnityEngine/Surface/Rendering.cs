@@ -54,7 +54,7 @@ namespace UnityEngine
         internal Color[] pixels;
         public static RenderTexture active { get; set; }
         public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; pixels = new Color[width * height]; }
-        public void DiscardContents() { }
+        public void DiscardContents(bool discardColor, bool discardDepth) { }
     }
 
     public class Texture2D : Texture
