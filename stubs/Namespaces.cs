@@ -1,7 +1,7 @@
 /*
  * Namespaces of outside libraries that the game names only in a using directive and uses nothing
  * from: Bamboo.Utils (VoicemakerTypeSelectorPressed.cs), PotatoFramework.UI (GameController.cs) and
- * GardetecGames (003_GarvaLor's GardetecGameSDK.cs). Declared empty so those usings resolve.
+ * GardetecGames (src/GarvaLor/GardetecGameSDK.cs). Declared empty so those usings resolve.
  */
 namespace Bamboo.Utils { }
 namespace PotatoFramework.UI { }

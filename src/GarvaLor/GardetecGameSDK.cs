@@ -177,12 +177,11 @@ namespace GarvaLor
             pr.IsPurchaseSucc = true;
             for (int i = 0; i < root.Count; i++) {
                 JsonData iData = root[i];
-                string testPrice1 = iData["purchaseId"].ToString();
-                int testPrice1Int = int.Parse(testPrice1);
-                int testPrice1Num = int.Parse(iData["num"].ToString());
+                int purchaseId = int.Parse(iData["purchaseId"].ToString());
+                int num = int.Parse(iData["num"].ToString());
                 WanBaPurchaseItem pItem = new WanBaPurchaseItem();
-                pItem.itemId = testPrice1Int;
-                pItem.itemNum = testPrice1Num;
+                pItem.itemId = purchaseId;
+                pItem.itemNum = num;
                 pr.PurchaseItems.Add(pItem);
             }
             if (_purchaseCb != null) {
@@ -229,12 +228,11 @@ namespace GarvaLor
             pr.PurchaseItems = new List<WanBaPurchaseItem>();
             for (int i = 0; i < root.Count; i++) {
                 JsonData iData = root[i];
-                string testPrice1 = iData["purchaseId"].ToString();
-                int testPrice1Int = int.Parse(testPrice1);
-                int testPrice1Num = int.Parse(iData["num"].ToString());
+                int purchaseId = int.Parse(iData["purchaseId"].ToString());
+                int num = int.Parse(iData["num"].ToString());
                 WanBaPurchaseItem pItem = new WanBaPurchaseItem();
-                pItem.itemId = testPrice1Int;
-                pItem.itemNum = testPrice1Num;
+                pItem.itemId = purchaseId;
+                pItem.itemNum = num;
                 pr.PurchaseItems.Add(pItem);
             }
             if (_queryInventoryCb != null) {

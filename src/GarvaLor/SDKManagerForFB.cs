@@ -135,14 +135,14 @@ namespace GarvaLor
                         {
                             Type type = infos[i - 1].ParameterType;
                             if (json[i].IsInt && type == typeof(int))
-                                parameters.Add(int.Parse(((object)json[i]).ToString()));
+                                parameters.Add(int.Parse(json[i].ToString()));
                             else if (json[i].IsInt && type == typeof(bool))
-                                parameters.Add(int.Parse(((object)json[i]).ToString()) == 1);
+                                parameters.Add(int.Parse(json[i].ToString()) == 1);
                             else if (json[i].IsInt && type.IsEnum)
-                                parameters.Add(Enum.ToObject(type, int.Parse(((object)json[i]).ToString())));
+                                parameters.Add(Enum.ToObject(type, int.Parse(json[i].ToString())));
                             else if (json[i].IsString && type == typeof(string))
                             {
-                                parameters.Add(((object)json[i]).ToString());
+                                parameters.Add(json[i].ToString());
                             }
                             else
                                 throw new Exception("Invalid parameter type from json");
@@ -172,8 +172,7 @@ namespace GarvaLor
         {
             if (Application.platform == RuntimePlatform.WebGLPlayer)
             {
-                var obj = string.Format("{{\"maxScore\":{0}, \"modeDatas\":{1}}}", maxscore, gameDataJson);
-                FB_SetDataAsync(obj);
+                FB_SetDataAsync(string.Format("{{\"maxScore\":{0}, \"modeDatas\":{1}}}", maxscore, gameDataJson));
             }
             else
             {

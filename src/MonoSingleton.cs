@@ -20,7 +20,7 @@ public class MonoSingleton<T> : MonoBehaviour where T : MonoSingleton<T>
 					Debug.Log("GARDETEC SDK V1.0.8");
 				}
 			}
-			return instance as T;
+			return instance;
 		}
 	}
 
