@@ -29,7 +29,7 @@ public class AdvertManager : MonoBehaviour, IAdManager
             if (instance == null)
             {
                 AdvertManager advertManagerPrefab = Resources.Load<AdvertManager>("Advert Manager");
-                instance = Instantiate(advertManagerPrefab) as AdvertManager;
+                instance = Instantiate(advertManagerPrefab);
                 DontDestroyOnLoad(instance.gameObject);
                 instance.Initialize();
             }
@@ -128,8 +128,8 @@ public class AdvertManager : MonoBehaviour, IAdManager
             result(deltaOfCoins);
 
             var events = new System.Collections.Generic.Dictionary<string, string>();
-            events.Add("coins", ((int)AnalyticsManager.RoundDown(deltaOfCoins, 10)).ToString());
-            events.Add("totalCoins", ((int)AnalyticsManager.RoundDown(SaveManager.Instance.GetTotalCollectedCoins(), 10)).ToString());
+            events.Add("coins", AnalyticsManager.RoundDown(deltaOfCoins, 10).ToString());
+            events.Add("totalCoins", AnalyticsManager.RoundDown(SaveManager.Instance.GetTotalCollectedCoins(), 10).ToString());
 
             AnalyticsManager.LogEvent("OfferWallRewardSuccess", events);
 

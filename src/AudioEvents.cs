@@ -35,7 +35,7 @@ public class AudioEvents : MonoBehaviour
     {
         if (audioDatabasePrefab != null)
         {
-			audioDatabase = Instantiate(audioDatabasePrefab) as AudioDatabase;
+			audioDatabase = Instantiate(audioDatabasePrefab);
             audioDatabase.transform.parent = transform;
         }
 

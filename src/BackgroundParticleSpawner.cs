@@ -13,7 +13,7 @@ public class BackgroundParticleSpawner : MonoBehaviour
 	void Start()
 	{
 		if (QualityManager.Instance.GetQuality().showBackgroundParticles) {
-			GameObject go = Instantiate(prefabToInstantiate) as GameObject;
+			GameObject go = Instantiate(prefabToInstantiate);
 			go.transform.SetParent(this.transform);
 			go.transform.localPosition = localPosition;
 			go.transform.localScale = localScale;
