@@ -78,7 +78,7 @@ public class Ball : MonoBehaviour
 
 	private void Awake()
 	{
-		curves = Instantiate(curvesPrefab) as BallCurves;
+		curves = Instantiate(curvesPrefab);
 		curves.transform.parent = transform;
 		ballSprite = GetComponentInChildren<Image>();
 		animator = GetComponentInChildren<Animator>();
@@ -397,7 +397,7 @@ public class Ball : MonoBehaviour
 		transform.localScale = Vector3.one;
 		ballSprite.transform.localScale = Vector3.one;
 
-		SplashController splash = Instantiate(splashPrefab) as SplashController;
+		SplashController splash = Instantiate(splashPrefab);
 		splash.endAnimationEvent += endSplashAnimation;
 		splash.transform.SetParent(ballSprite.transform);
 		splash.transform.localPosition = Vector3.zero;

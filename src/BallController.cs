@@ -54,7 +54,7 @@ public class BallController : MonoBehaviour, IBeatListener, IInputListener
 	{
 		GameController game = GameController.Instance;
 		startPosition = position;
-		ball = Instantiate(Database.Instance.ballPrefab) as Ball;
+		ball = Instantiate(Database.Instance.ballPrefab);
 		ball.transform.SetParent(transform);
 		ball.transform.localScale = Vector3.one;
 		ball.Initialize(SaveManager.Instance.GetUsedCharacter(), position);

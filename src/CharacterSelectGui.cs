@@ -120,7 +120,7 @@ public class CharacterSelectGui : MenuPanel
 			Destroy(this.startMashine.gameObject);
         }
 
-		this.startMashine = Instantiate(this.sampleStartMashine) as CharacterSelectMachine;
+		this.startMashine = Instantiate(this.sampleStartMashine);
 		this.startMashine.transform.SetParent(this.sampleStartMashine.transform.parent);
 		this.startMashine.transform.position = this.sampleStartMashine.transform.position;
 		this.startMashine.name = "Start Machine";
@@ -336,7 +336,7 @@ public class CharacterSelectGui : MenuPanel
 
     private void AddCharacter(string spriteName, CharacterId id)
     {
-        SampleCharacter character = Instantiate(sampleCharacterPrefab) as SampleCharacter;
+        SampleCharacter character = Instantiate(sampleCharacterPrefab);
 
         character.transform.SetParent(sampleCharacterPrefab.transform.parent);
         character.name = id.ToString();
