@@ -51,8 +51,7 @@ public abstract class Analytics {
   /// gives 3.7, floored to 3, so 30. Likewise -37 gives -3.7, floored to -4, so -40.
   /// </summary>
   public static int RoundDown(int value, int significance) {
-    float f = ((float)value / (float)significance);
-    return (Mathf.FloorToInt(f) * significance);
+    return Mathf.FloorToInt((float)value / (float)significance) * significance;
   }
 
   public virtual void Initialize() {}

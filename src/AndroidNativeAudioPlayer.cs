@@ -166,11 +166,11 @@ public static class AndroidNativeAudioPlayer
     /// <param name="audioType">clip audio type</param>
     public static void Stop(string ID, NativeAudioType audioType)
     {
-        int soundID = GetStreamIdByClipName(ID, audioType);
+        int streamID = GetStreamIdByClipName(ID, audioType);
 
-        if (soundID != 0)
+        if (streamID != 0)
         {
-            AndroidNativeAudio.stop(soundID, audioType);
+            AndroidNativeAudio.stop(streamID, audioType);
         }
     }
 
@@ -181,11 +181,11 @@ public static class AndroidNativeAudioPlayer
     /// <param name="audioType">clip audio type</param>
     public static void Pause(string ID, NativeAudioType audioType)
     {
-        int soundID = GetStreamIdByClipName(ID, audioType);
+        int streamID = GetStreamIdByClipName(ID, audioType);
 
-        if (soundID != 0)
+        if (streamID != 0)
         {
-            AndroidNativeAudio.pause(soundID, audioType);
+            AndroidNativeAudio.pause(streamID, audioType);
         }
     }
 
@@ -196,11 +196,11 @@ public static class AndroidNativeAudioPlayer
     /// <param name="audioType">clip audio type</param>
     public static void Resume(string ID, NativeAudioType audioType)
     {
-        int soundID = GetStreamIdByClipName(ID, audioType);
+        int streamID = GetStreamIdByClipName(ID, audioType);
 
-        if (soundID != 0)
+        if (streamID != 0)
         {
-            AndroidNativeAudio.resume(soundID, audioType);
+            AndroidNativeAudio.resume(streamID, audioType);
         }
     }
 
@@ -230,11 +230,11 @@ public static class AndroidNativeAudioPlayer
     /// <param name="audioType">clip audio type</param>
     public static void SetVolume(string ID, float value, NativeAudioType audioType)
     {
-        int soundID = GetStreamIdByClipName(ID, audioType);
+        int streamID = GetStreamIdByClipName(ID, audioType);
 
-        if (soundID != 0)
+        if (streamID != 0)
         {
-            AndroidNativeAudio.setVolume(soundID, value, -1f, audioType);
+            AndroidNativeAudio.setVolume(streamID, value, -1f, audioType);
         }
     }
 
@@ -290,8 +290,7 @@ public static class AndroidNativeAudioPlayer
     /// <returns>sound ID</returns>
     internal static int GetStreamIdByClipName(string ID, NativeAudioType audioType)
     {
-        int soundId = GetSoundIdByClipName(ID, audioType);
-        return GetStreamIdBySoundId(soundId, audioType);
+        return GetStreamIdBySoundId(GetSoundIdByClipName(ID, audioType), audioType);
     }
 
     /// <summary>
