@@ -271,20 +271,20 @@ public class AudioEvents : MonoBehaviour
         }
         else
         {
-            MusicType[] legacyTypes;
-            GetIngameMusicType(out legacyTypes);
+            MusicType[] ingameMusicTypes;
+            GetIngameMusicType(out ingameMusicTypes);
 
             try
             {
-                if (AudioDatabase.Instance.GetAudioData(legacyTypes[0]) != null)
+                if (AudioDatabase.Instance.GetAudioData(ingameMusicTypes[0]) != null)
                 {
 
-                    int c = 0;
-                    c += AudioDatabase.Instance.GetAudioData(legacyTypes[0]).androidMusicCutsNumber;
-                    c += AudioDatabase.Instance.GetAudioData(legacyTypes[1]).androidMusicCutsNumber;
-                    c += AudioDatabase.Instance.GetAudioData(legacyTypes[2]).androidMusicCutsNumber;
+                    int musicCutsCount = 0;
+                    musicCutsCount += AudioDatabase.Instance.GetAudioData(ingameMusicTypes[0]).androidMusicCutsNumber;
+                    musicCutsCount += AudioDatabase.Instance.GetAudioData(ingameMusicTypes[1]).androidMusicCutsNumber;
+                    musicCutsCount += AudioDatabase.Instance.GetAudioData(ingameMusicTypes[2]).androidMusicCutsNumber;
                     player.Initialize(4, NativeAudioType.Music);
-                    player.Load(new MusicType[] { legacyTypes[0], legacyTypes[1], legacyTypes[2] }, true);
+                    player.Load(new MusicType[] { ingameMusicTypes[0], ingameMusicTypes[1], ingameMusicTypes[2] }, true);
                 }
             }
             catch (Exception e)
@@ -444,9 +444,9 @@ public class AudioEvents : MonoBehaviour
                 else if (jumpVoiceList != null && jumpVoiceList.Count > 0)
                 {
                     voice = jumpVoiceList[UnityEngine.Random.Range(0, jumpVoiceList.Count)];
-                    foreach (var v in SaveManager.Instance.ExistsVoiceMakers)
+                    foreach (var existingVoice in SaveManager.Instance.ExistsVoiceMakers)
                     {
-                        if (v == voice && voice != null)
+                        if (existingVoice == voice && voice != null)
                         {
                             AudioDatabase.VoiceEntry data = AudioDatabase.Instance.GetAudioData( voice.Value);
                             pitch = UnityEngine.Random.Range(data.minPitch, data.maxPitch);
@@ -617,10 +617,10 @@ public class AudioEvents : MonoBehaviour
             {
                 if (AudioDatabase.Instance.GetAudioData(ingameMusicTypes[0]) == null)
                     return;
-                int c = 0;
-                c += AudioDatabase.Instance.GetAudioData(ingameMusicTypes[0]).androidMusicCutsNumber;
-                c += AudioDatabase.Instance.GetAudioData(ingameMusicTypes[1]).androidMusicCutsNumber;
-                c += AudioDatabase.Instance.GetAudioData(ingameMusicTypes[2]).androidMusicCutsNumber;
+                int musicCutsCount = 0;
+                musicCutsCount += AudioDatabase.Instance.GetAudioData(ingameMusicTypes[0]).androidMusicCutsNumber;
+                musicCutsCount += AudioDatabase.Instance.GetAudioData(ingameMusicTypes[1]).androidMusicCutsNumber;
+                musicCutsCount += AudioDatabase.Instance.GetAudioData(ingameMusicTypes[2]).androidMusicCutsNumber;
                 player.UnloadAll(NativeAudioType.Music);
                 player.Initialize(4, NativeAudioType.Music);
                 player.Load(new MusicType[] { ingameMusicTypes[0], ingameMusicTypes[1], ingameMusicTypes[2] }, true);
@@ -760,9 +760,9 @@ public class AudioEvents : MonoBehaviour
         //Van-e voice feladat
         if (equals != null)
         {
-            foreach (VoiceType types in SaveManager.Instance.ExistsVoiceMakers)
+            foreach (VoiceType existingVoice in SaveManager.Instance.ExistsVoiceMakers)
             {
-                if (types == equals && equals != null)
+                if (existingVoice == equals && equals != null)
                 {
                     AudioDatabase.VoiceEntry data = AudioDatabase.Instance.GetAudioData( equals.Value);
                     pitch = UnityEngine.Random.Range(data.minPitch, data.maxPitch);
