@@ -117,8 +117,7 @@ public class Ball : MonoBehaviour
 
 
 		CharacterConfig characterConfig = Database.Instance.GetBallPrefab(id);
-		string spriteResourceName = characterConfig.spriteResourceName;	
-		spriteAnimation.Initialize(spriteResourceName);
+		spriteAnimation.Initialize(characterConfig.spriteResourceName);
 
 
 		// Blinks every 1 to 3 seconds for as long as the coroutine runs.
@@ -174,11 +173,11 @@ public class Ball : MonoBehaviour
 
 		if(stepJumpLerpNeeded)
 		{
-			BallMovement movement2 = CalculateMovement(jumpParams, t);
+			BallMovement jumpMovement = CalculateMovement(jumpParams, t);
 
-			Vector3 currentCoords2 = new Vector3(
-				movement2.lineX,
-				movement2.lineY + movement2.curveY * tileHeight - offset,
+			Vector3 jumpCoords = new Vector3(
+				jumpMovement.lineX,
+				jumpMovement.lineY + jumpMovement.curveY * tileHeight - offset,
 				0);
 
 			// Runs 0 to 1 over stepJumpLerpTime from the frame the blend began, because
@@ -187,11 +186,11 @@ public class Ball : MonoBehaviour
 			// A near-zero blend time switches straight to the new path.
 			if(stepJumpLerpTime <= 0.01f)
 			{
-				resultCoords = currentCoords2;
+				resultCoords = jumpCoords;
 			}
 			else
 			{
-				resultCoords = Lerp(currentCoords, currentCoords2, lerp);
+				resultCoords = Lerp(currentCoords, jumpCoords, lerp);
 			}
 		}
 		else

@@ -201,8 +201,7 @@ public class CharacterSounds {
 
 		for (int index = 0; index < characterSoundList.Length; index++) {
 			for (int i = 0; i < characterSoundList[index].sound.Length; i++) {
-				var soundType = characterSoundList[index].sound[i];
-				allSound.Add(soundType);
+				allSound.Add(characterSoundList[index].sound[i]);
 			}
 		}
 		return allSound;
@@ -229,8 +228,7 @@ public class CharacterSounds {
 			var subSoundList = new List<SoundType>();
 			for (int i = 0; i < characterSoundList[groupID].sound.Length; i++) {
 				if (characterSoundList[groupID].eventType == action) {
-					SoundType soundType = characterSoundList[groupID].sound[i];
-					subSoundList.Add(soundType);
+					subSoundList.Add(characterSoundList[groupID].sound[i]);
 				}
 			}
 			if (subSoundList.Count > 0) result.Add(subSoundList);
@@ -244,8 +242,7 @@ public class CharacterSounds {
 		for (int i = 0; i < characterSoundList.Length; i++) {
 			for (int j = 0; j < characterSoundList[i].pitchList.Length; j++) {
 				if (characterSoundList[i].eventType == action && characterSoundList[i].playMode == playMode) {
-					var pitch = characterSoundList[i].pitchList[j];
-					result.Add(pitch);
+					result.Add(characterSoundList[i].pitchList[j]);
 				}
 			}
 		}
@@ -256,14 +253,13 @@ public class CharacterSounds {
 	public List<List<float>> GetAllPitchGroupForAction(BallActionType action) {
 		List<List<float>> result = new List<List<float>>();
 		for (int groupID = 0; groupID < characterSoundList.Length; groupID++) {
-			var subSoundList = new List<float>();
+			var subPitchList = new List<float>();
 			for (int i = 0; i < characterSoundList[groupID].pitchList.Length; i++) {
 				if (characterSoundList[groupID].eventType == action) {
-					var soundType = characterSoundList[groupID].pitchList[i];
-					subSoundList.Add(soundType);
+					subPitchList.Add(characterSoundList[groupID].pitchList[i]);
 				}
 			}
-			if (subSoundList.Count > 0) result.Add(subSoundList);
+			if (subPitchList.Count > 0) result.Add(subPitchList);
 		}
 		return result;
 	}
