@@ -161,9 +161,9 @@ public class DailyChallengeBuilder : MonoBehaviour
 		return result;
 	}
 
-	private string GetRandomSection(string[] array)
+	private string GetRandomSection(string[] sections)
 	{
-		return array[this.random.Next(0, array.Length)];
+		return sections[this.random.Next(0, sections.Length)];
 	}
 
 	private LevelData AppendLevelData(LevelData current, LevelData appendum, bool withEnd = false)

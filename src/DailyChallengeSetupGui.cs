@@ -70,15 +70,15 @@ public class DailyChallengeSetupGui : MonoBehaviour {
 		PlayerPrefs.SetFloat (Plugin_Miririo.Instance.playerPrefsAdd("easySliderValue"), easySlider.value);
 		PlayerPrefs.SetFloat (Plugin_Miririo.Instance.playerPrefsAdd("mediumSliderValue"), mediumSlider.value);
 		PlayerPrefs.SetFloat (Plugin_Miririo.Instance.playerPrefsAdd("hardSliderValue"), hardSlider.value);
-		Hashtable val = new Hashtable ();
+		Hashtable data = new Hashtable ();
 		int seed = Convert.ToInt32 (seedInputField.text);
 		int tiles = Convert.ToInt32 (tilesInputField.text);
 		int coins = Convert.ToInt32 (coinsInputField.text);
 		// Difficulty is always Medium here, and the shares come from the last CalculateValues
 		// call.
 		DailyChallengeData dailyChallengeData = new DailyChallengeData (seed, easyValue, mediumValue, hardValue, tiles, coins, DailyChallengeDifficulty.Medium);
-		val["dailyChallenge"] = dailyChallengeData;
+		data["dailyChallenge"] = dailyChallengeData;
 		// The loaded scene reads the challenge from the "dailyChallenge" key.
-		SceneLoader.LoadLevel (4, true, val);
+		SceneLoader.LoadLevel (SceneNames.Game, true, data);
 	}
 }

@@ -24,18 +24,15 @@ public class DifficutlySelectGui : MenuPanel {
 	}
 
 	public void ButtonEasySelected () {
-		DailyChallengeDifficulty difficulty = DailyChallengeDifficulty.Easy;
-		BeginDailyChallenge (difficulty);
+		BeginDailyChallenge (DailyChallengeDifficulty.Easy);
 	}
 
 	public void ButtonMediumSelected () {
-		DailyChallengeDifficulty difficulty = DailyChallengeDifficulty.Medium;
-		BeginDailyChallenge (difficulty);
+		BeginDailyChallenge (DailyChallengeDifficulty.Medium);
 	}
 
 	public void ButtonHardSelected () {
-		DailyChallengeDifficulty difficulty = DailyChallengeDifficulty.Hard;
-		BeginDailyChallenge (difficulty);
+		BeginDailyChallenge (DailyChallengeDifficulty.Hard);
 	}
 
 	/// <summary>
@@ -60,6 +57,6 @@ public class DifficutlySelectGui : MenuPanel {
 		Hashtable data = new Hashtable ();
 		data["dailyChallenge"] = dailyChallengeData;
 		// Scene 4 reads the challenge from the "dailyChallenge" key.
-		SceneLoader.LoadLevel (4, true, data);
+		SceneLoader.LoadLevel (SceneNames.Game, true, data);
 	}
 }
