@@ -106,32 +106,32 @@ public class GameController : MonoBehaviour, IInputListener {
 
     instance = this;
 
-    prefabDatabase = Instantiate(prefabDatabasePrefab) as Database;
+    prefabDatabase = Instantiate(prefabDatabasePrefab);
     prefabDatabase.transform.parent = transform;
 
-    configDatabase = Instantiate(configDatabasePrefab) as ConfigDatabase;
+    configDatabase = Instantiate(configDatabasePrefab);
     configDatabase.transform.parent = transform;
 
-    saveDatabase = Instantiate(saveDatabasePrefab) as SaveDatabase;
+    saveDatabase = Instantiate(saveDatabasePrefab);
     saveDatabase.transform.parent = transform;
 
-    sectionDatabase = Instantiate(sectionDatabasePrefab) as SectionDatabase;
+    sectionDatabase = Instantiate(sectionDatabasePrefab);
     sectionDatabase.transform.parent = transform;
 
-    saveManager = Instantiate(saveManagerPrefab) as SaveManager;
+    saveManager = Instantiate(saveManagerPrefab);
     saveManager.transform.parent = transform;
     saveManager.Init(saveDatabase, configDatabase);
 
-    audioController = Instantiate(audioControllerPrefab) as AudioEvents;
+    audioController = Instantiate(audioControllerPrefab);
     audioController.transform.parent = transform;
 
-    achievementController = Instantiate(achievementControllerPrefab) as AchievementController;
+    achievementController = Instantiate(achievementControllerPrefab);
     achievementController.transform.parent = transform;
 
-    qualityManager = Instantiate(qualityManagerPrefab) as QualityManager;
+    qualityManager = Instantiate(qualityManagerPrefab);
     qualityManager.transform.parent = transform;
 
-    dailyEventController = Instantiate(dailyEventControllerPrefab) as DailyEventController;
+    dailyEventController = Instantiate(dailyEventControllerPrefab);
     dailyEventController.transform.parent = transform;
 
     inputController.AddInputListener(this);
@@ -355,9 +355,9 @@ public class GameController : MonoBehaviour, IInputListener {
     }
     if (tileData.pickupData.type == PickupType.Coin) {
       if (IsNormalStage) {
-        var num = stageData.levelPackNumber;
+        var packNum = stageData.levelPackNumber;
         var lvlNum = stageData.levelNumber;
-        if (SaveManager.Instance.IsCoinCollected(num, lvlNum, tileData.position)) {
+        if (SaveManager.Instance.IsCoinCollected(packNum, lvlNum, tileData.position)) {
           tileData.pickupData.isPickedUp = true;
         }
       } else if (IsDailyChallenge) {
@@ -526,9 +526,9 @@ public class GameController : MonoBehaviour, IInputListener {
     }
   }
 
-  IEnumerator SetMusicStateAfter(MusicSelectState state, float seconds) {
+  IEnumerator SetMusicStateAfter(MusicSelectState newState, float seconds) {
     yield return new WaitForSeconds(seconds);
-    this.musicSelectState = state;
+    this.musicSelectState = newState;
   }
 
   public void InputOccured(InputEventType inputType) {

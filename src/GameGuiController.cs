@@ -62,7 +62,7 @@ public class GameGuiController : MonoBehaviour
         gameGuiPanelManager.OpenPanel(musicSelectGui, null);
     }
 
-    private void OnMusicSelected(MusicType obj)
+    private void OnMusicSelected(MusicType music)
     {
         gameGuiPanelManager.OpenPanel(ingamePanel, null);
     }
@@ -126,7 +126,7 @@ public class GameGuiController : MonoBehaviour
 
 		if (GameController.Instance.IsTutorial)
 		{
-			var tutorialController = Instantiate(tutorialControllerPrefab) as TutorialController;
+			var tutorialController = Instantiate(tutorialControllerPrefab);
 			tutorialController.transform.SetParent(transform);
 			tutorialController.Initialize(GameController.Instance.tutorialData.sectionNumber);
 		}
