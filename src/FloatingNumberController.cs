@@ -38,7 +38,7 @@ public class FloatingNumberController : MonoBehaviour {
 	{
 		float offset_x = position.x + ConfigDatabase.Instance.levelConfig.tileWidth / 2.0f;
 		float offset_y = position.y + ConfigDatabase.Instance.levelConfig.tileHeight / 2.0f;
-		FloatingNumber floatingNumber = Instantiate(floatingNumberPrefab) as FloatingNumber;
+		FloatingNumber floatingNumber = Instantiate(floatingNumberPrefab);
 		floatingNumber.transform.SetParent(this.transform);
 		floatingNumber.transform.localPosition = new Vector3(offset_x, offset_y, 0.0f);
 		floatingNumber.transform.localScale = Vector3.one;

@@ -20,7 +20,7 @@ public class FontManager : MonoBehaviour {
 				instance = (FontManager)FindObjectOfType (typeof(FontManager));
 				if (ReferenceEquals (instance, null)) {
 					FontManager fontManager = (FontManager)Resources.Load ("Font Manager", typeof(FontManager));
-					instance = Instantiate (fontManager) as FontManager;
+					instance = Instantiate (fontManager);
 				}
 			}
 			return instance;

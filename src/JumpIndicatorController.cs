@@ -38,18 +38,18 @@ public class JumpIndicatorController : MonoBehaviour {
         float worldWidth = position.index * ConfigDatabase.Instance.levelConfig.tileWidth + ConfigDatabase.Instance.levelConfig.tileWidth/2f;
         float worldHeight = position.height * ConfigDatabase.Instance.levelConfig.tileHeight;
 
-        JumpIndicator instance = null;  
+        JumpIndicator indicator = null;  
         if(perfect) {
-            instance = Instantiate(perfectJumpPrefab) as JumpIndicator;
+            indicator = Instantiate(perfectJumpPrefab);
         } 
         else {
-            instance = Instantiate(missJumpPrefab) as JumpIndicator;
+            indicator = Instantiate(missJumpPrefab);
         }
         
-        instance.text.text = perfect ? perfectText: missText;
-        instance.transform.SetParent(this.transform);
-        instance.transform.localPosition = new Vector3(worldWidth, worldHeight, 0);
-        instance.transform.localScale = Vector3.one;
-        Destroy(instance.gameObject, 2.5f);
+        indicator.text.text = perfect ? perfectText: missText;
+        indicator.transform.SetParent(this.transform);
+        indicator.transform.localPosition = new Vector3(worldWidth, worldHeight, 0);
+        indicator.transform.localScale = Vector3.one;
+        Destroy(indicator.gameObject, 2.5f);
     }
 }
