@@ -23,11 +23,11 @@ public class DebugIngameGui : MonoBehaviour {
 			Position position = GameController.Instance.ballController.ball.GetPosition();
 			// Unlike DebugSectionText there is no break, so if ranges overlap the last matching
 			// section wins.
-			foreach (DailyChallengeBuilder.GeneratedSection current in DailyChallengeBuilder.Instance.generatedSections)
+			foreach (DailyChallengeBuilder.GeneratedSection section in DailyChallengeBuilder.Instance.generatedSections)
 			{
-				if (current.fromIndex <= position.index && position.index < current.toIndex)
+				if (section.fromIndex <= position.index && position.index < section.toIndex)
 				{
-					stageInfoText.text = current.name;
+					stageInfoText.text = section.name;
 				}
 			}
 		}

@@ -107,8 +107,7 @@ if (directoryType == DirectoryType.ResourcesDirectory && Application.isPlaying)
 TextAsset resource = (TextAsset)Resources.Load((fileType == FileType.LevelBackup ? levelBackupPath : levelPath) + "/" + fileName);
 if (resource != null)
 {
-string resourceContent = resource.text;
-content = resourceContent.ToString();
+content = resource.text;
 }
 else
 {

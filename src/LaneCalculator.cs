@@ -69,9 +69,8 @@ public class LaneCalculator {
 
     public static int GetLaneHeightForTileHeight(int tileHeight, ConfigDatabase.LevelConfig levelConfig) {
         int tilesInOneLane = levelConfig.tilesInOneLane;
-        int pre = tileHeight/tilesInOneLane;
-        int result = pre*tilesInOneLane;
+        int lane = tileHeight/tilesInOneLane;
 
-        return result;
+        return lane*tilesInOneLane;
     }
 }
