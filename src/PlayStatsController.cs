@@ -153,19 +153,19 @@ public partial class PlayStatsController : MonoBehaviour {
 
     private void UpdateRecords() {
         Position pos = GameController.Instance.ballController.ball.GetPosition();
-        int laneHeight = (int)LaneCalculator.GetDifficultyForHeight(pos.height, ConfigDatabase.Instance.levelConfig);
+        int lane = (int)LaneCalculator.GetDifficultyForHeight(pos.height, ConfigDatabase.Instance.levelConfig);
 
-        Dictionary<int, Position> dictionary = null;
+        Dictionary<int, Position> records = null;
         if(GameController.Instance.IsNormalStage) {
-            dictionary = GameController.Instance.saveManager.GetLevelProgress(GameController.Instance.stageData.levelPackNumber, GameController.Instance.stageData.levelNumber).recordsPerLane;
+            records = GameController.Instance.saveManager.GetLevelProgress(GameController.Instance.stageData.levelPackNumber, GameController.Instance.stageData.levelNumber).recordsPerLane;
         }
         else if(GameController.Instance.IsDailyChallenge) {
-            dictionary = GameController.Instance.saveManager.GetDailyChallengeProgress().recordsPerLane;
+            records = GameController.Instance.saveManager.GetDailyChallengeProgress().recordsPerLane;
         }
         
-        if(dictionary != null && dictionary.ContainsKey(laneHeight)) {
-            if(dictionary[laneHeight].index < pos.index) {
-                dictionary[laneHeight] = pos;
+        if(records != null && records.ContainsKey(lane)) {
+            if(records[lane].index < pos.index) {
+                records[lane] = pos;
             }
         }
     }
