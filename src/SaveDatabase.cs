@@ -94,16 +94,16 @@ public class SaveDatabase : MonoBehaviour
 
         string externalSave = LoadContentFromFile(Plugin_Miririo.Instance.playerPrefsAdd(externalFile));
         Logger.Log("content: " + externalSave);
-        SaveData save1 = Deserialize(externalSave);
+        SaveData externalSaveData = Deserialize(externalSave);
 
         if (File.Exists(internalFile))
         {
             Logger.Log(internalFile + " already exists");
 
             string internalSave = LoadContentFromFile(Plugin_Miririo.Instance.playerPrefsAdd(internalFile));
-            SaveData save2 = Deserialize(internalSave);
+            SaveData internalSaveData = Deserialize(internalSave);
 
-            if (SaveHelper.GetSaveFreshness(save1) > SaveHelper.GetSaveFreshness(save2))
+            if (SaveHelper.GetSaveFreshness(externalSaveData) > SaveHelper.GetSaveFreshness(internalSaveData))
                 SaveContentToFile(internalFile, externalSave);
         }
         else
@@ -274,8 +274,7 @@ public class SaveDatabase : MonoBehaviour
         try
         {
             string serializedSaveData = Serialize(save);
-            byte[] byteArray = Encoding.UTF8.GetBytes(serializedSaveData);
-            return byteArray;
+            return Encoding.UTF8.GetBytes(serializedSaveData);
         }
         catch(System.Exception ex)
         {
@@ -290,8 +289,7 @@ public class SaveDatabase : MonoBehaviour
         try
         {
             string serializedSaveData = Encoding.UTF8.GetString(byteArray);
-            SaveData save = Deserialize(serializedSaveData);
-            return save;
+            return Deserialize(serializedSaveData);
         }
         catch (System.Exception ex)
         {
@@ -333,9 +331,7 @@ public class SaveDatabase : MonoBehaviour
         }
         r.AssertSuccess();
 
-        string content = fsJsonPrinter.CompressedJson(data);
-        
-        return content;
+        return fsJsonPrinter.CompressedJson(data);
     }
 
     private string LoadContentFromFile(string saveFile)
