@@ -868,20 +868,20 @@ public class ResultsGui : MenuPanel {
     static private void SendShare(int starCount, string stageNumberShare, int percentage)
     {
         SocialHandler.ShareData data = new SocialHandler.ShareData();
-        string temp = string.Empty;
+        string caption = string.Empty;
 
         if (GameController.Instance.state == GameState.FinishedSuccess)
         {
-            temp = string.Format(LanguageManager.Instance.GetTextValue("Share.Caption.Success"), starCount, stageNumberShare);
+            caption = string.Format(LanguageManager.Instance.GetTextValue("Share.Caption.Success"), starCount, stageNumberShare);
         }
         else
         {
-            temp = string.Format(LanguageManager.Instance.GetTextValue("Share.Caption.Failed"), percentage, stageNumberShare);
+            caption = string.Format(LanguageManager.Instance.GetTextValue("Share.Caption.Failed"), percentage, stageNumberShare);
         }
         data.name = "Give It Up! 2";
         data.link = "https://www.facebook.com/games/give_it_up_ii_game/?preview=1";
         data.picture = "http://download1.sharehost.example/GIU2/giu2_share_" + starCount + ".png";
-        data.caption = temp;
+        data.caption = caption;
         data.description = LanguageManager.Instance.GetTextValue("Share.Description");
         Logger.Log("Share with " + data.ToString());
         SocialHandler.FacebookShare(data);
@@ -924,7 +924,7 @@ public class ResultsGui : MenuPanel {
 
         try
         {
-            lb = (Leaderboards)(lb + stageNumber);
+            lb = lb + stageNumber;
             PluginManager.Instance.GamePlatform.ShowLeaderboard(lb.ToString(), LeaderboardData.TimeScope.Today);
         }
         catch (System.Exception)
