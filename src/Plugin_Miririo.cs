@@ -39,8 +39,8 @@ public class Plugin_Miririo : MonoBehaviour {
 
             if (pInstance == null)
             {
-                GameObject _object = new GameObject("InteractiveManager");
-                pInstance = _object.AddComponent<Plugin_Miririo>();
+                GameObject managerObject = new GameObject("InteractiveManager");
+                pInstance = managerObject.AddComponent<Plugin_Miririo>();
             }
             
 

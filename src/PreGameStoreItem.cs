@@ -78,12 +78,12 @@ public class PreGameStoreItem : MonoBehaviour
             GetComponent<Button>().onClick.AddListener(ButtonClickShieldForever);
         else
             GetComponent<Button>().onClick.AddListener(ButtonBuyPressed);
-        shieldItem temp = shieldItem.GetItem(productToBuy);
-        coinText.text = temp.coinNumber.ToString();
-        coinText.gameObject.SetActive(temp.isCoin);
-        coinGame.SetActive(temp.isCoin);
-        priceText.gameObject.SetActive(temp.isPrice);
-        shieldNumber.text = temp.life.ToString();      
+        shieldItem shield = shieldItem.GetItem(productToBuy);
+        coinText.text = shield.coinNumber.ToString();
+        coinText.gameObject.SetActive(shield.isCoin);
+        coinGame.SetActive(shield.isCoin);
+        priceText.gameObject.SetActive(shield.isPrice);
+        shieldNumber.text = shield.life.ToString();      
     }
     public void ButtonBuyPressed()
     {
