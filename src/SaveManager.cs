@@ -83,12 +83,12 @@ public class SaveManager : MonoBehaviour
 	public int GetCollectedStarsForLevel(int levelPack, int levelNumber) {
 		int collectedPoints = GetLevelProgress (levelPack, levelNumber).pointsCollected;
 
-		int points = 0;
-		if (collectedPoints >= configDatabase.pointsConfig.easyPoints) points++;
-		if (collectedPoints >= configDatabase.pointsConfig.mediumPoints) points++;
-		if (collectedPoints >= configDatabase.pointsConfig.hardPoints) points++;
+		int stars = 0;
+		if (collectedPoints >= configDatabase.pointsConfig.easyPoints) stars++;
+		if (collectedPoints >= configDatabase.pointsConfig.mediumPoints) stars++;
+		if (collectedPoints >= configDatabase.pointsConfig.hardPoints) stars++;
 
-		return points;
+		return stars;
 	}
 
 	public int GetTotalCollectedStars() {

@@ -51,8 +51,7 @@ public class SerializedLevelDataManager
         serializedLevelData.checkpointValues = levelData.checkpointValues;
 
         string content = Serialize(serializedLevelData);
-        bool saveResult = FileManager.Save(fileName, content, directoryType, fileType, overrideOldSave, createBackup);
-        return saveResult;
+        return FileManager.Save(fileName, content, directoryType, fileType, overrideOldSave, createBackup);
     }
 
     public LevelData LoadLevelData(string fileName, FileManager.DirectoryType directoryType = FileManager.DirectoryType.ResourcesDirectory, FileManager.FileType fileType = FileManager.FileType.Level)
@@ -123,8 +122,7 @@ public class SerializedLevelDataManager
             result.AssertSuccessWithoutWarnings();
         }
 
-        string serialized = fsJsonPrinter.CompressedJson(data);
-        return serialized;
+        return fsJsonPrinter.CompressedJson(data);
     }
 
     private SerializedLevelData Deserialize(string content)
