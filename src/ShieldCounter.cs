@@ -20,10 +20,10 @@ public class ShieldCounter : MonoBehaviour
 	{
         FindObjectOfType<AudioEvents>().player.Play(SoundType.Shield_break);
 
-        int ran = Mathf.RoundToInt(UnityEngine.Random.Range(0, shieldBreakPrefab.Count));
-        ShieldBreak sb = Instantiate(shieldBreakPrefab[ran]) as ShieldBreak;
-        sb.transform.SetParent(this.transform, false);
-        sb.transform.SetAsFirstSibling();
+        int randomIndex = Mathf.RoundToInt(UnityEngine.Random.Range(0, shieldBreakPrefab.Count));
+        ShieldBreak shieldBreak = Instantiate(shieldBreakPrefab[randomIndex]);
+        shieldBreak.transform.SetParent(this.transform, false);
+        shieldBreak.transform.SetAsFirstSibling();
     }
 
 	void OnDestroy()

@@ -117,8 +117,8 @@ public class SlotmachineGui : MenuPanel
 			StartCoroutine(Spin ());
 			
 			// Increment the GooglePlay spin event by the coins spent
-			int foo = ConfigDatabase.Instance.slotmachineConfig.characterCost;
-			PluginManager.Instance.Analytics.IncrementEvent(GooglePlayEvents.CharacterSpinned.ToString(), foo);
+			int coinsSpent = ConfigDatabase.Instance.slotmachineConfig.characterCost;
+			PluginManager.Instance.Analytics.IncrementEvent(GooglePlayEvents.CharacterSpinned.ToString(), coinsSpent);
 		}
 	}
 	
