@@ -22,19 +22,19 @@ public class StageInfo : MonoBehaviour
 
     public void ShowForStage(int packNumber, int stageNumber, int triesNumber)
     {
-		var cultureInfo = LanguageManager.Instance.CurrentlyLoadedCulture.languageCode;
+		var languageCode = LanguageManager.Instance.CurrentlyLoadedCulture.languageCode;
 		packNameText.text = LanguageManager.Instance.GetTextValue("Stagepack." + (packNumber + 1));
         stageNumberText.text = String.Format(LanguageManager.Instance.GetTextValue("StageInfo.Stage"), stageNumber);
-        triesText.text = String.Format(LanguageManager.Instance.GetTextValue("StageInfo.Tries"),NumberToOrdinal.ToOrdinal(triesNumber,cultureInfo));
+        triesText.text = String.Format(LanguageManager.Instance.GetTextValue("StageInfo.Tries"),NumberToOrdinal.ToOrdinal(triesNumber,languageCode));
     }
 
     public void ShowForDaily(int triesNumber)
     {
-		var culture = LanguageManager.Instance.CurrentlyLoadedCulture.languageCode;
+		var languageCode = LanguageManager.Instance.CurrentlyLoadedCulture.languageCode;
 		
 		packNameText.text = String.Empty;
 		stageNumberText.text = LanguageManager.Instance.GetTextValue("StageInfo.DailyChallenge");
-        triesText.text = String.Format(LanguageManager.Instance.GetTextValue("StageInfo.Tries"), NumberToOrdinal.ToOrdinal(triesNumber, culture));
+        triesText.text = String.Format(LanguageManager.Instance.GetTextValue("StageInfo.Tries"), NumberToOrdinal.ToOrdinal(triesNumber, languageCode));
     }
 
     public void Hide()

@@ -9,13 +9,13 @@ public class SuperSecret : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 
     float downStartedTime;
 
-    List<bool> list;
+    List<bool> presses;
 
-    List<bool> skip;
+    List<bool> skipPattern;
 
     public SuperSecret()
     {
-        list = new List<bool>();
+        presses = new List<bool>();
         List<bool> pattern = new List<bool>();
         pattern.Add(false);
         pattern.Add(false);
@@ -29,7 +29,7 @@ public class SuperSecret : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         pattern.Add(true);
         pattern.Add(true);
         pattern.Add(false);
-        skip = pattern;
+        skipPattern = pattern;
     }
 
     public void OnPointerDown(PointerEventData eventData)
@@ -41,13 +41,13 @@ public class SuperSecret : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     public void OnPointerUp(PointerEventData eventData)
     {
         Debug.Log("Up " + (Time.time - downStartedTime));
-        list.Add((Time.time - downStartedTime > longTreshold));
+        presses.Add((Time.time - downStartedTime > longTreshold));
         Check();
     }
 
     private void Check()
     {
-        if (IsTailing(list, skip))
+        if (IsTailing(presses, skipPattern))
         {
             // Skip tutorial
             SaveManager.Instance.RegisterTutorialCompleted();
@@ -59,17 +59,17 @@ public class SuperSecret : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         }
     }
 
-    private bool IsTailing(List<bool> list, List<bool> skip)
+    private bool IsTailing(List<bool> presses, List<bool> skipPattern)
     {
-        int size = list.Count;
-        int sizeOfSkip = skip.Count;
+        int size = presses.Count;
+        int sizeOfSkip = skipPattern.Count;
         if (size < sizeOfSkip)
         {
             return false;
         }
-        for (int i = 1; i <= skip.Count; i++)
+        for (int i = 1; i <= skipPattern.Count; i++)
         {
-            if (skip[sizeOfSkip - i] != list[size - i])
+            if (skipPattern[sizeOfSkip - i] != presses[size - i])
             {
                 return false;
             }
