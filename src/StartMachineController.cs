@@ -48,7 +48,7 @@ public class StartMachineController : MonoBehaviour {
 	}
 
 	private StartMachine SpawnMachine(float rootIndex, int rootHeight) {
-		StartMachine machine = Instantiate (machinePrefab) as StartMachine;
+		StartMachine machine = Instantiate (machinePrefab);
 		machine.transform.SetParent (transform);
 		machine.transform.localScale = Vector3.one;
 		float width = ConfigDatabase.Instance.levelConfig.tileWidth;

@@ -241,7 +241,7 @@ public class StoreGui : MenuPanel
         //Creating placeholder for projectTV scrollview
         if (PlatformChecker.PlatformType == PlatformTypes.AppleTV)
         {
-            Transform paddingLeft = Instantiate(paddingForTV) as Transform;
+            Transform paddingLeft = Instantiate(paddingForTV);
             paddingLeft.transform.SetParent(storeItemParent);
             paddingLeft.transform.localPosition = Vector3.zero;
             paddingLeft.transform.localScale = Vector3.one;
@@ -267,7 +267,7 @@ public class StoreGui : MenuPanel
         //Creating placeholder for projectTV scrollview
         if (PlatformChecker.PlatformType == PlatformTypes.AppleTV)
         {
-            Transform paddingRight = Instantiate(paddingForTV) as Transform;
+            Transform paddingRight = Instantiate(paddingForTV);
             paddingRight.transform.SetParent(storeItemParent);
             paddingRight.transform.localPosition = Vector3.zero;
             paddingRight.transform.localScale = Vector3.one;

@@ -60,13 +60,13 @@ public class TerrainEditorController : MonoBehaviour
     void Awake()
     {
         instance = this;
-        database = Instantiate(databasePrefab) as Database;
+        database = Instantiate(databasePrefab);
         database.transform.parent = transform;
 
-        configDatabase = Instantiate(configDatabasePrefab) as ConfigDatabase;
+        configDatabase = Instantiate(configDatabasePrefab);
         configDatabase.transform.parent = transform;
 
-        level = Instantiate(levelPrefab) as Level;
+        level = Instantiate(levelPrefab);
         level.isInEditor = true;
 
         level.transform.parent = this.gameObjectCanvas.transform;
@@ -77,7 +77,7 @@ public class TerrainEditorController : MonoBehaviour
         defaultColumnHeight = ConfigDatabase.Instance.levelConfig.tileHeight;
 
 
-        selectObject = Instantiate(selectObjectPrefab) as GameObject;
+        selectObject = Instantiate(selectObjectPrefab);
         selectObject.transform.SetParent(gameObjectCanvas.transform);
         selectObject.transform.localScale = new Vector3(defaulColumnWidth, defaultColumnHeight, 1);
 
@@ -148,7 +148,7 @@ public class TerrainEditorController : MonoBehaviour
         {
             selectedTileData.position = newPosition;
             NewPositionSelectedEvent(newPosition);
-            selectObject.transform.position = new Vector3(((float)x) * defaulColumnWidth + defaulColumnWidth / 2, ((float)y) * defaultColumnHeight - defaultColumnHeight / 2, distance);
+            selectObject.transform.position = new Vector3(x * defaulColumnWidth + defaulColumnWidth / 2, y * defaultColumnHeight - defaultColumnHeight / 2, distance);
         }
 
     }
