@@ -478,7 +478,7 @@ public class TerrainEditorPanelController : MonoBehaviour
         {
             if (entry.prefab != null && entry.type != TileType.Trigger)
             {
-                Tile newSampleTile = Instantiate(entry.prefab) as Tile;
+                Tile newSampleTile = Instantiate(entry.prefab);
                 newSampleTile.transform.SetParent(selectPanel.transform);
                 newSampleTile.transform.localPosition = selectedItemStartPositionInGui.transform.localPosition;
                 newSampleTile.GetComponent<RectTransform>().pivot = new Vector2(0.5f, .5f);
@@ -999,13 +999,13 @@ public class TerrainEditorPanelController : MonoBehaviour
     /// </summary>
     public void Insert(bool deInsert = false)
     {
-        int indexIndex = TerrainEditorController.Instance.selectedTileData.position.index;
+        int columnIndex = TerrainEditorController.Instance.selectedTileData.position.index;
 
         int laneHeight = ConfigDatabase.Instance.levelConfig.tilesInOneLane;
         int startLaneIndex = (TerrainEditorController.Instance.selectedTileData.position.height / laneHeight) * laneHeight;
         int endLaneIndex = startLaneIndex + laneHeight - 1;
 
-        TerrainEditorController.Instance.level.Insert(indexIndex, startLaneIndex, endLaneIndex, deInsert);
+        TerrainEditorController.Instance.level.Insert(columnIndex, startLaneIndex, endLaneIndex, deInsert);
 
         TerrainEditorController.Instance.level.Beautify();
     }
@@ -1122,7 +1122,7 @@ public class TerrainEditorPanelController : MonoBehaviour
         Hashtable data = new Hashtable();
         data.Add("name", saveNameInputField.text);
 
-        SceneLoader.LoadLevel(5, data);
+        SceneLoader.LoadLevel((int)Scenes.EditorMenu, data);
     }
 
     /// <summary>
@@ -1136,7 +1136,7 @@ public class TerrainEditorPanelController : MonoBehaviour
             Hashtable data = new Hashtable();
             data.Add("stageData", new StageData(saveNameInputField.text));
 
-            SceneLoader.LoadLevel(4, data);
+            SceneLoader.LoadLevel((int)Scenes.Ingame, data);
         }
     }
 
@@ -1151,7 +1151,7 @@ public class TerrainEditorPanelController : MonoBehaviour
             Hashtable data = new Hashtable();
             data.Add("stageData", new StageData(saveNameInputField.text));
             data.Add("startPosition", TerrainEditorController.Instance.GetSelectItemActualPosition());
-            SceneLoader.LoadLevel(4, data);
+            SceneLoader.LoadLevel((int)Scenes.Ingame, data);
         }
     }
 
