@@ -194,7 +194,7 @@ public class Tile : MonoBehaviour, IComparable
     {
       UnityEngine.Object.Destroy(this.checkpoint.gameObject);
     }
-    this.checkpoint = (UnityEngine.Object.Instantiate(Database.Instance.checkpointPrefab) as Checkpoint);
+    this.checkpoint = UnityEngine.Object.Instantiate(Database.Instance.checkpointPrefab);
     this.checkpoint.transform.SetParent(base.transform);
     // As the last sibling it draws above the tile's other UI children; zero position and unit
     // scale center it on the tile at prefab size.
@@ -234,7 +234,7 @@ public class Tile : MonoBehaviour, IComparable
     if (this.pickup == null)
     {
       Pickup pickupPrefab = Database.Instance.GetPickupPrefab(pickupData.type);
-      this.pickup = (UnityEngine.Object.Instantiate(pickupPrefab) as Pickup);
+      this.pickup = UnityEngine.Object.Instantiate(pickupPrefab);
     }
     this.pickup.transform.position = base.transform.position;
     // The pickup is placed at the tile's world position first and then parented with its world
@@ -367,8 +367,8 @@ public class Tile : MonoBehaviour, IComparable
   {
     float startTime = Time.time;
     float duration = 0.12f;
-    Vector3 originalLocalPosition = base.transform.localPosition;
-    Vector2 originalSizeDelta = this.cylinderSprite != null ? this.cylinderSprite.rectTransform.sizeDelta : Vector2.zero;
+    Vector3 startLocalPosition = base.transform.localPosition;
+    Vector2 startSizeDelta = this.cylinderSprite != null ? this.cylinderSprite.rectTransform.sizeDelta : Vector2.zero;
     while (Time.time < startTime + duration)
     {
       float t = Mathf.InverseLerp(startTime, startTime + duration, Time.time);
@@ -377,17 +377,17 @@ public class Tile : MonoBehaviour, IComparable
         break;
       }
       float currentOffset = Mathf.Lerp(0f, offset, t);
-      base.transform.localPosition = originalLocalPosition + new Vector3(0f, currentOffset, 0f);
+      base.transform.localPosition = startLocalPosition + new Vector3(0f, currentOffset, 0f);
       if (this.cylinderSprite != null)
       {
-        this.cylinderSprite.rectTransform.sizeDelta = originalSizeDelta + new Vector2(0f, currentOffset);
+        this.cylinderSprite.rectTransform.sizeDelta = startSizeDelta + new Vector2(0f, currentOffset);
       }
       yield return null;
     }
-    base.transform.localPosition = originalLocalPosition + new Vector3(0f, offset, 0f);
+    base.transform.localPosition = startLocalPosition + new Vector3(0f, offset, 0f);
     if (this.cylinderSprite != null)
     {
-      this.cylinderSprite.rectTransform.sizeDelta = originalSizeDelta + new Vector2(0f, offset);
+      this.cylinderSprite.rectTransform.sizeDelta = startSizeDelta + new Vector2(0f, offset);
     }
     yield break;
   }
@@ -471,7 +471,7 @@ public class Tile : MonoBehaviour, IComparable
     float offset = 750f;
     float startTime = Time.time;
     float duration = 0.5f;
-    Vector3 originalLocalPosition = base.transform.localPosition;
+    Vector3 startLocalPosition = base.transform.localPosition;
     while (Time.time < startTime + duration)
     {
       float t = Mathf.InverseLerp(startTime, startTime + duration, Time.time);
@@ -480,7 +480,7 @@ public class Tile : MonoBehaviour, IComparable
         break;
       }
       float currentOffset = Mathf.Lerp(0f, offset, t * t);
-      base.transform.localPosition = originalLocalPosition - new Vector3(0f, currentOffset, 0f);
+      base.transform.localPosition = startLocalPosition - new Vector3(0f, currentOffset, 0f);
       yield return null;
     }
     yield break;

@@ -104,8 +104,8 @@ public class TutorialController : MonoBehaviour, IInputListener
     }
     else
     {
-      string textValue2 = LanguageManager.Instance.GetTextValue("Tutorial.Objective.Message." + this.tutorialSection);
-      this.gui.SetTutorialMessage(textValue2);
+      string textValue = LanguageManager.Instance.GetTextValue("Tutorial.Objective.Message." + this.tutorialSection);
+      this.gui.SetTutorialMessage(textValue);
     }
   }
 }

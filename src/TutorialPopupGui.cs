@@ -16,7 +16,7 @@ public class TutorialPopupGui : MenuPanel
 	public Transform animationSpawner;
 	public Text messageText;
 	
-	private GameGuiController tutorialController;
+	private GameGuiController callbackController;
 	
 	public override void OnOpened(Hashtable data)
 	{
@@ -31,7 +31,7 @@ public class TutorialPopupGui : MenuPanel
 		int tutorialSection = (int)data[TutorialSectionData];
 		
 		GameObject animationPrefab = Database.Instance.GetTutorialAnim(tutorialSection);
-		GameObject animationObject = Instantiate(animationPrefab) as GameObject;
+		GameObject animationObject = Instantiate(animationPrefab);
 		animationObject.transform.SetParent(animationSpawner);
 		animationObject.transform.localPosition = Vector3.zero;
 		animationObject.transform.localScale = Vector3.one;
@@ -46,7 +46,7 @@ public class TutorialPopupGui : MenuPanel
 		}
 		messageText.text = LanguageManager.Instance.GetTextValue(messageSmartKey);
 		
-		tutorialController = data[CallbackData] as GameGuiController;
+		callbackController = data[CallbackData] as GameGuiController;
 	}
 	
 	public override void OnWillClose()
@@ -62,6 +62,6 @@ public class TutorialPopupGui : MenuPanel
 	public void ButtonOkPressed()
 	{
 		menuSystem.popupLayer.CloseCurrent();
-		tutorialController.PopupClosed();
+		callbackController.PopupClosed();
 	}
 }
