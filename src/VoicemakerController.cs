@@ -161,8 +161,7 @@ public class VoicemakerController : MonoBehaviour
 		{
 			LockButtons(true, ActionType.Play);
 			state = State.Playing;
-			string wwwPath = "file:///" + path + fileName;
-			www = new WWW(wwwPath);
+			www = new WWW("file:///" + path + fileName);
 		}
 		catch(Exception e)
 		{
@@ -231,7 +230,7 @@ public class VoicemakerController : MonoBehaviour
 	/// </summary>
 	void LockButtons(bool locked, ActionType action)
 	{
-		bool playOrRecorder = (action == ActionType.Play);
+		bool isPlay = (action == ActionType.Play);
 		try
 		{
 			removeButton.interactable = removeButtonController.originalInteractable = !locked;
@@ -257,7 +256,7 @@ public class VoicemakerController : MonoBehaviour
 				selectorButtons[i].button.interactable = !locked;
 				selectorButtons[i].buttonController.originalInteractable = !locked;
 			}
-			if(playOrRecorder)
+			if(isPlay)
 			{
 				recordButton.interactable = !locked;
 				recordButtonController.originalInteractable = !locked;
@@ -272,7 +271,7 @@ public class VoicemakerController : MonoBehaviour
 			if(locked)
 			{
 				waveAnimator.PlayAnimation();
-				if(playOrRecorder)
+				if(isPlay)
 				{
 					recordTopImage.color = Database.Instance.GetColor(ColorType.ButtonInactive);
 
@@ -288,7 +287,7 @@ public class VoicemakerController : MonoBehaviour
 				waveAnimator.StopAnimation();
 				recordIcons.ChangeIcon(0);
 				playIcons.ChangeIcon(0);
-				if(playOrRecorder)
+				if(isPlay)
 				{
 					recordTopImage.color = Database.Instance.GetColor(ColorType.ButtonVoiceMakerWhite);					
 				}

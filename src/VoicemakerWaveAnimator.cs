@@ -25,9 +25,9 @@ public class VoicemakerWaveAnimator : MonoBehaviour
 	public void StopAnimation()
 	{
 		isActive = false;
-		foreach(Image image in waveImageList)
+		foreach(Image waveImage in waveImageList)
 		{
-			image.gameObject.SetActive(false);
+			waveImage.gameObject.SetActive(false);
 		}
 		image.gameObject.SetActive(true);
 	}

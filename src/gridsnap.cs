@@ -103,14 +103,14 @@ public class gridsnap : MonoBehaviour {
 	public void touchUp(){
 
 		//calculates the nearest cell in units
-		float tempValue = (Mathf.Round(rect.localPosition.x / (grid.cellSize.x + grid.spacing.x)) * (grid.cellSize.x + grid.spacing.x));
+		float targetX = (Mathf.Round(rect.localPosition.x / (grid.cellSize.x + grid.spacing.x)) * (grid.cellSize.x + grid.spacing.x));
 
 		//mininum of the calcualted cell pos or how far off the grid you can stray
 		//to the either extreme ends.
-		tempValue = Mathf.Sign(tempValue) * Mathf.Min(Mathf.Abs(tempValue), (rect.rect.width - scrollRect.GetComponent<RectTransform>().rect.width) / 2);
+		targetX = Mathf.Sign(targetX) * Mathf.Min(Mathf.Abs(targetX), (rect.rect.width - scrollRect.GetComponent<RectTransform>().rect.width) / 2);
 
 		//use vector2 as I am using units here, not pixels. finally setting the calculated pos
-		targetPos = new Vector2 (tempValue,0);
+		targetPos = new Vector2 (targetX,0);
 		// E.g. pitch 110 and x = -240 round to -220; with 740-wide content in a 300-wide view the
 		// limit is 220, so targetPos.x = -220. Clearing done restarts the easing.
 		done = false;
