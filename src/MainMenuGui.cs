@@ -168,7 +168,7 @@ public class MainMenuGui : MenuPanel
 
     public void ButtonEditorPressed()
     {
-        SceneLoader.LoadLevel(5);
+        SceneLoader.LoadLevel((int)Scenes.EditorMenu);
     }
 
     public void ButtonExitPressed()

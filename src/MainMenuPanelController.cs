@@ -29,7 +29,7 @@ public class MainMenuPanelController : MonoBehaviour
 			Hashtable hashtable = new Hashtable ();
 			hashtable.Add ("name", saveNameInputField.text);
 			hashtable.Add ("loadTerrain", false);
-			SceneLoader.LoadLevel (6, hashtable);
+			SceneLoader.LoadLevel ((int)Scenes.TerrainEditor, hashtable);
 		}
 		
 		public void StartTerrainEditorAndLoad ()
@@ -38,7 +38,7 @@ public class MainMenuPanelController : MonoBehaviour
 			Hashtable hashtable = new Hashtable ();
 			hashtable.Add ("name", saveNameInputField.text);
 			hashtable.Add ("loadTerrain", true);
-			SceneLoader.LoadLevel (6, hashtable);
+			SceneLoader.LoadLevel ((int)Scenes.TerrainEditor, hashtable);
 		}
 
 		/// <summary>
@@ -66,11 +66,11 @@ public class MainMenuPanelController : MonoBehaviour
 			stageData.levelResource = saveNameInputField.text;
 			Hashtable hashtable = new Hashtable ();
 			hashtable.Add ("stageData", stageData);
-			SceneLoader.LoadLevel (4, hashtable);
+			SceneLoader.LoadLevel ((int)Scenes.Ingame, hashtable);
 		}
 
 		public void ButtonBackToMainMenu ()
 		{
-			SceneLoader.LoadLevel (2);
+			SceneLoader.LoadLevel ((int)Scenes.MainMenu);
 		}
 	}
