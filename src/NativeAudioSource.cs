@@ -135,7 +135,7 @@ public class NativeAudioSource : IBeatListener
 	public virtual void LeavingBeat(int beatIndex, float beatTime) { }
 
 	public bool IsAndroidAudio(bool musicCuts) {
-		return ((PlatformChecker.PlatformType == PlatformTypes.Android) || ((int?)PlatformChecker.PlatformType == -100)) && musicCuts;
+		return ((PlatformChecker.PlatformType == PlatformTypes.Android) || (PlatformChecker.PlatformType == PlatformTypes.ANDROID_TV)) && musicCuts;
 	}
 
 	public bool IsLoop() {

@@ -59,7 +59,7 @@ public class NativeMusicSource : NativeAudioSource {
     }
 
     public void MuteCut() {
-        if ((PlatformChecker.PlatformType == PlatformTypes.Android) || ((int?)PlatformChecker.PlatformType == -100)) {
+        if ((PlatformChecker.PlatformType == PlatformTypes.Android) || (PlatformChecker.PlatformType == PlatformTypes.ANDROID_TV)) {
             if (musicCuts && actualMusicCut != null) {
                 AndroidNativeAudioPlayer.SetVolume(actualMusicCut.id, 0, NativeAudioType.Music);
             }
@@ -73,7 +73,7 @@ public class NativeMusicSource : NativeAudioSource {
     }
 
     public static void Load(string id, string directory, bool musicCuts) {
-        if ((PlatformChecker.PlatformType == PlatformTypes.Android) || ((int?)PlatformChecker.PlatformType == -100)) {
+        if ((PlatformChecker.PlatformType == PlatformTypes.Android) || (PlatformChecker.PlatformType == PlatformTypes.ANDROID_TV)) {
             if (musicCuts) {
                 AndroidNativeAudioPlayer.Load(id, directory, NativeAudioType.Music);
             }
@@ -81,7 +81,7 @@ public class NativeMusicSource : NativeAudioSource {
     }
 
     public static void Load(string id, string path, string file, bool musicCuts) {
-        if ((PlatformChecker.PlatformType == PlatformTypes.Android) || ((int?)PlatformChecker.PlatformType == -100)) {
+        if ((PlatformChecker.PlatformType == PlatformTypes.Android) || (PlatformChecker.PlatformType == PlatformTypes.ANDROID_TV)) {
             if (musicCuts) {
                 AndroidNativeAudioPlayer.Load(id, path, file, NativeAudioType.Music);
             }
@@ -89,14 +89,14 @@ public class NativeMusicSource : NativeAudioSource {
     }
 
     public static void UnloadAll() {
-        if ((PlatformChecker.PlatformType == PlatformTypes.Android) || ((int?)PlatformChecker.PlatformType == -100)) {
+        if ((PlatformChecker.PlatformType == PlatformTypes.Android) || (PlatformChecker.PlatformType == PlatformTypes.ANDROID_TV)) {
             AndroidNativeAudioPlayer.UnLoadAll(NativeAudioType.Music);
         }
     }
 
     public static bool IsLoaded(string id, bool musicCuts) {
         Logger.Log("IsLoaded music nativeId: " + AndroidNativeAudioPlayer.GetSoundIdByClipName(id, NativeAudioType.Music));
-        if ((PlatformChecker.PlatformType == PlatformTypes.Android) || ((int?)PlatformChecker.PlatformType == -100)) {
+        if ((PlatformChecker.PlatformType == PlatformTypes.Android) || (PlatformChecker.PlatformType == PlatformTypes.ANDROID_TV)) {
             if (musicCuts) {
                 return (AndroidNativeAudioPlayer.GetSoundIdByClipName(id, NativeAudioType.Music) > 0);
             }
@@ -108,7 +108,7 @@ public class NativeMusicSource : NativeAudioSource {
     public override void SetVolume(float volume) {
 		base.SetVolume(volume);
 
-        if ((PlatformChecker.PlatformType == PlatformTypes.Android) || ((int?)PlatformChecker.PlatformType == -100)) {
+        if ((PlatformChecker.PlatformType == PlatformTypes.Android) || (PlatformChecker.PlatformType == PlatformTypes.ANDROID_TV)) {
             if (musicCuts && actualMusicCut != null) {
                 AndroidNativeAudioPlayer.SetVolume(actualMusicCut.id, volume, NativeAudioType.Music);
             }
@@ -134,7 +134,7 @@ public class NativeMusicSource : NativeAudioSource {
 	public override void Play() {
         base.Play();
 
-        if (((PlatformChecker.PlatformType == PlatformTypes.Android) || ((int?)PlatformChecker.PlatformType == -100)) && musicCuts) {
+        if (((PlatformChecker.PlatformType == PlatformTypes.Android) || (PlatformChecker.PlatformType == PlatformTypes.ANDROID_TV)) && musicCuts) {
             if (!IsLoaded(actualMusicCut.id, true)) {
                 Logger.LogError("Nem töltődött be:" + actualMusicCut.id);
             }
@@ -166,7 +166,7 @@ public class NativeMusicSource : NativeAudioSource {
     public override void PlayScheduled(float time) {
         base.PlayScheduled(time);
 
-        if (((PlatformChecker.PlatformType == PlatformTypes.Android) || ((int?)PlatformChecker.PlatformType == -100)) && musicCuts) {
+        if (((PlatformChecker.PlatformType == PlatformTypes.Android) || (PlatformChecker.PlatformType == PlatformTypes.ANDROID_TV)) && musicCuts) {
             StartCoroutine(PlayScheduledAudioEnumerator(time, musicCuts));
         }
         else {
@@ -177,7 +177,7 @@ public class NativeMusicSource : NativeAudioSource {
 	public override void Pause() {
         base.Pause();
 
-		if (((PlatformChecker.PlatformType == PlatformTypes.Android) || ((int?)PlatformChecker.PlatformType == -100)) && musicCuts) {
+		if (((PlatformChecker.PlatformType == PlatformTypes.Android) || (PlatformChecker.PlatformType == PlatformTypes.ANDROID_TV)) && musicCuts) {
             AndroidNativeAudioPlayer.Pause(actualMusicCut.id, NativeAudioType.Music);
 		} 
 		else if(this.audioSource) {
@@ -188,7 +188,7 @@ public class NativeMusicSource : NativeAudioSource {
 	public override void Resume() {
 		base.Resume();
 
-		if (((PlatformChecker.PlatformType == PlatformTypes.Android) || ((int?)PlatformChecker.PlatformType == -100)) && musicCuts) {
+		if (((PlatformChecker.PlatformType == PlatformTypes.Android) || (PlatformChecker.PlatformType == PlatformTypes.ANDROID_TV)) && musicCuts) {
             AndroidNativeAudioPlayer.Resume(actualMusicCut.id, NativeAudioType.Music);
 		} 
 		else if(this.audioSource) {
@@ -209,7 +209,7 @@ public class NativeMusicSource : NativeAudioSource {
 	}
 
     public static void PauseAll() {
-        if ((PlatformChecker.PlatformType == PlatformTypes.Android) || ((int?)PlatformChecker.PlatformType == -100)) {
+        if ((PlatformChecker.PlatformType == PlatformTypes.Android) || (PlatformChecker.PlatformType == PlatformTypes.ANDROID_TV)) {
             AndroidNativeAudioPlayer.PauseAll(NativeAudioType.Music);
         }
 
@@ -219,7 +219,7 @@ public class NativeMusicSource : NativeAudioSource {
     }
 
     public static void ResumeAll() {
-        if ((PlatformChecker.PlatformType == PlatformTypes.Android) || ((int?)PlatformChecker.PlatformType == -100)) {
+        if ((PlatformChecker.PlatformType == PlatformTypes.Android) || (PlatformChecker.PlatformType == PlatformTypes.ANDROID_TV)) {
             AndroidNativeAudioPlayer.ResumeAll(NativeAudioType.Music);
         }
 
@@ -231,7 +231,7 @@ public class NativeMusicSource : NativeAudioSource {
 	public override void StopAudio() {
         base.StopAudio();
 
-        if (((PlatformChecker.PlatformType == PlatformTypes.Android) || ((int?)PlatformChecker.PlatformType == -100)) && musicCuts) {
+        if (((PlatformChecker.PlatformType == PlatformTypes.Android) || (PlatformChecker.PlatformType == PlatformTypes.ANDROID_TV)) && musicCuts) {
             MuteCut();
             AndroidNativeAudioPlayer.Stop(actualMusicCut.id, NativeAudioType.Music);
         } else if (this.audioSource) {
@@ -242,7 +242,7 @@ public class NativeMusicSource : NativeAudioSource {
 	public override void Release() {
 		base.Release();
 
-		if ((PlatformChecker.PlatformType == PlatformTypes.Android) || ((int?)PlatformChecker.PlatformType == -100)) {
+		if ((PlatformChecker.PlatformType == PlatformTypes.Android) || (PlatformChecker.PlatformType == PlatformTypes.ANDROID_TV)) {
 			if (musicCuts) {
                 AndroidNativeAudioPlayer.Unload(actualMusicCut.id, NativeAudioType.Music);
 			}
@@ -252,7 +252,7 @@ public class NativeMusicSource : NativeAudioSource {
 	public override void Beat(int beatIndex, float beatTime) {
 		base.EnteringBeat(beatIndex, beatTime);
 
-        if ((PlatformChecker.PlatformType == PlatformTypes.Android) || ((int?)PlatformChecker.PlatformType == -100)) {
+        if ((PlatformChecker.PlatformType == PlatformTypes.Android) || (PlatformChecker.PlatformType == PlatformTypes.ANDROID_TV)) {
             if (musicCuts) {
                 if(Mathf.Abs(scheduledTime) > 0.00001f) {
                     PrevBeat(beatIndex);
@@ -379,7 +379,7 @@ public class NativeMusicSource : NativeAudioSource {
 			yield return null;
 		}
 
-        if ((PlatformChecker.PlatformType == PlatformTypes.Android) || ((int?)PlatformChecker.PlatformType == -100)) {
+        if ((PlatformChecker.PlatformType == PlatformTypes.Android) || (PlatformChecker.PlatformType == PlatformTypes.ANDROID_TV)) {
 			if (musicCuts) {
 				string directory = AudioDatabase.musicDirectory + "/" + type.ToString();
                 directory += "/" + id;

@@ -72,7 +72,7 @@ public class NativeSoundSource : NativeAudioSource {
     internal void SetVolume(string id, float volume) {
         base.SetVolume(volume);
 
-        if ((PlatformChecker.PlatformType == PlatformTypes.Android) || ((int?)PlatformChecker.PlatformType == -100)) {
+        if ((PlatformChecker.PlatformType == PlatformTypes.Android) || (PlatformChecker.PlatformType == PlatformTypes.ANDROID_TV)) {
             if (nativeSound) {
                 AndroidNativeAudioPlayer.SetVolume(id, this.audioSource.volume, nativeAudioType);
             }
@@ -82,7 +82,7 @@ public class NativeSoundSource : NativeAudioSource {
     internal void Play(string id) {
         base.Play();
 
-        if (((PlatformChecker.PlatformType == PlatformTypes.Android) || ((int?)PlatformChecker.PlatformType == -100)) && nativeSound) {
+        if (((PlatformChecker.PlatformType == PlatformTypes.Android) || (PlatformChecker.PlatformType == PlatformTypes.ANDROID_TV)) && nativeSound) {
             AndroidNativeAudioPlayer.Play(id, GetVolume(), 1, this.audioSource.loop == true ? -1 : 0, audioSource.pitch, nativeAudioType);
         } else if(this.audioSource) {
             this.audioSource.Play();
@@ -92,7 +92,7 @@ public class NativeSoundSource : NativeAudioSource {
     internal void Pause(string id) {
         base.Pause();
 
-        if (((PlatformChecker.PlatformType == PlatformTypes.Android) || ((int?)PlatformChecker.PlatformType == -100)) && nativeSound) {
+        if (((PlatformChecker.PlatformType == PlatformTypes.Android) || (PlatformChecker.PlatformType == PlatformTypes.ANDROID_TV)) && nativeSound) {
             AndroidNativeAudioPlayer.Pause(id, nativeAudioType);
         } else if(this.audioSource) {
             this.audioSource.Pause();
@@ -102,7 +102,7 @@ public class NativeSoundSource : NativeAudioSource {
     internal void Resume(string id) {
         base.Resume();
 
-        if (((PlatformChecker.PlatformType == PlatformTypes.Android) || ((int?)PlatformChecker.PlatformType == -100)) && nativeSound) {
+        if (((PlatformChecker.PlatformType == PlatformTypes.Android) || (PlatformChecker.PlatformType == PlatformTypes.ANDROID_TV)) && nativeSound) {
             AndroidNativeAudioPlayer.Resume(id, nativeAudioType);
         } else if(this.audioSource) {
             this.audioSource.Play();
@@ -112,7 +112,7 @@ public class NativeSoundSource : NativeAudioSource {
     internal void StopAudio(string id) {
         base.StopAudio();
 
-        if (((PlatformChecker.PlatformType == PlatformTypes.Android) || ((int?)PlatformChecker.PlatformType == -100)) && nativeSound) {
+        if (((PlatformChecker.PlatformType == PlatformTypes.Android) || (PlatformChecker.PlatformType == PlatformTypes.ANDROID_TV)) && nativeSound) {
             Mute(true);
             AndroidNativeAudioPlayer.Stop(id, nativeAudioType);
         } else if(this.audioSource) {
@@ -123,7 +123,7 @@ public class NativeSoundSource : NativeAudioSource {
     internal void Release(string id) {
         base.Release();
 
-        if ((PlatformChecker.PlatformType == PlatformTypes.Android) || ((int?)PlatformChecker.PlatformType == -100)) {
+        if ((PlatformChecker.PlatformType == PlatformTypes.Android) || (PlatformChecker.PlatformType == PlatformTypes.ANDROID_TV)) {
             if (nativeSound) {
                 AndroidNativeAudioPlayer.Unload(id, nativeAudioType);
             }
