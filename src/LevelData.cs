@@ -246,8 +246,7 @@ public class LevelData {
 	
 	public static LevelData CreateFromSave(string saveName) {
 		SerializedLevelDataManager serializedLevelDataManager = new SerializedLevelDataManager();
-		LevelData levelData = serializedLevelDataManager.LoadLevelData(saveName, FileManager.DirectoryType.ResourcesDirectory, FileManager.FileType.Level);
-		return levelData;
+		return serializedLevelDataManager.LoadLevelData(saveName, FileManager.DirectoryType.ResourcesDirectory, FileManager.FileType.Level);
 	}
 
 }

@@ -143,8 +143,7 @@ public class NativeAudioSource : IBeatListener
 	}
 
 	protected Coroutine StartCoroutine(IEnumerator enumerator) {
-		var result = monoBehaviourScript.StartCoroutine(enumerator);
-		return result;
+		return monoBehaviourScript.StartCoroutine(enumerator);
 	}
 
 	// Fading
