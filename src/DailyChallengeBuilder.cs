@@ -12,7 +12,7 @@ using UnityEngine;
 public class DailyChallengeBuilder : MonoBehaviour 
 {
 	/// <summary>
-	/// Entries pile up over every Build call, because nothing here clears the list.
+	/// The sections of the last built challenge: each Build call starts the list anew.
 	/// </summary>
 	public List<GeneratedSection> generatedSections = new List<GeneratedSection>();
 

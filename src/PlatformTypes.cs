@@ -6,7 +6,7 @@ public enum PlatformTypes
 
     ANDROID_TV = -100,
 
-    // The same platforms under the other spellings the files use (NativeMusicSource tests TV as -100).
+    // The same platforms under the other spellings the files use.
     Android = ANDROID,
     iOS = IOS,
     Rokutv = ANDROID_TV,
