@@ -51,7 +51,7 @@ public class Level : MonoBehaviour {
 			if (tile.data.type == TileType.Spring) {
 				Tile tileBelow = null;
 				if (tiles.TryGetValue(new Position(tile.data.position.index - 1, tile.data.position.height), out tileBelow) && tileBelow.data.type == TileType.Basic) {
-					Transform dot = Instantiate(Database.Instance.springDotPrefab) as Transform;
+					Transform dot = Instantiate(Database.Instance.springDotPrefab);
 					dot.SetParent(tileBelow.transform);
 					dot.localPosition = Vector3.zero;
 					dot.localScale = Vector3.one;
@@ -211,7 +211,7 @@ public class Level : MonoBehaviour {
 		float z = 0;
 
 		// instantiate the tile and create data copy
-		Tile newTile = Instantiate(prefab, new Vector3(x, y, z), Quaternion.identity) as Tile;
+		Tile newTile = Instantiate(prefab, new Vector3(x, y, z), Quaternion.identity);
 		tiles.Add(data.position, newTile);
 		newTile.data = data.CreateClone();
 
@@ -291,7 +291,7 @@ public class Level : MonoBehaviour {
 	}
 
 	public void SpawnEndShine(Position position) {
-		endShine = Instantiate(endShinePrefab) as CanvasGroup;
+		endShine = Instantiate(endShinePrefab);
 		Tile tile = GetTile(position);
 		if (tile != null) {
 			endShine.transform.SetParent(tile.transform);
@@ -319,7 +319,7 @@ public class Level : MonoBehaviour {
 		}
 
 		if (tile != null) {
-			RecordMarker marker = Instantiate(recordMarkerPrefab) as RecordMarker;
+			RecordMarker marker = Instantiate(recordMarkerPrefab);
 			recordMarkers.Add(marker);
 			marker.transform.SetParent(tile.transform);
 			marker.transform.SetAsLastSibling();

@@ -18,7 +18,7 @@ public class LevelController : MonoBehaviour, IBeatListener {
 		
 		// in editor == false
 		// create and prepare level instance
-		level = Instantiate(levelPrefab, Vector3.zero, Quaternion.identity) as Level;
+		level = Instantiate(levelPrefab, Vector3.zero, Quaternion.identity);
 		level.isInEditor = false;
 		level.transform.parent = transform;
 		level.transform.localScale = Vector3.one;

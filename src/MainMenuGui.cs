@@ -42,7 +42,7 @@ public class MainMenuGui : MenuPanel
 	void Start()
     {
 
-        mainMenuLogo = Instantiate(mainMenuLogoPrefab) as GameObject;
+        mainMenuLogo = Instantiate(mainMenuLogoPrefab);
 
         mainMenuLogo.transform.SetParent(logoSpawner);
         mainMenuLogo.transform.localScale = Vector3.one;

@@ -74,22 +74,22 @@ public class MenuController : MonoBehaviour
 
         menuSystem = Object.FindObjectOfType<MenuSystem>();
 
-        database = Instantiate(databasePrefab) as Database;
+        database = Instantiate(databasePrefab);
         database.transform.parent = transform;
-        inputController = Instantiate(inputControllerPrefab) as InputController;
+        inputController = Instantiate(inputControllerPrefab);
         inputController.transform.parent = transform;
-        saveDatabase = Instantiate(saveDatabasePrefab) as SaveDatabase;
+        saveDatabase = Instantiate(saveDatabasePrefab);
         saveDatabase.transform.parent = transform;
-        configDatabase = Instantiate(configDatabasePrefab) as ConfigDatabase;
+        configDatabase = Instantiate(configDatabasePrefab);
         configDatabase.transform.parent = transform;
-        saveManager = Instantiate(saveManagerPrefab) as SaveManager;
+        saveManager = Instantiate(saveManagerPrefab);
         saveManager.transform.parent = transform;
-        audioController = Instantiate(audioControllerPrefab) as AudioEvents;
+        audioController = Instantiate(audioControllerPrefab);
         audioController.transform.parent = transform;
         audioController.gameObject.name = "Menu_AudioController";
-        qualityManager = Instantiate(qualityManagerPrefab) as QualityManager;
+        qualityManager = Instantiate(qualityManagerPrefab);
         qualityManager.transform.parent = transform;
-        dailyEventController = Instantiate(dailyEventControllerPrefab) as DailyEventController;
+        dailyEventController = Instantiate(dailyEventControllerPrefab);
         dailyEventController.transform.parent = transform;
 
         saveManager.Init(saveDatabase, configDatabase);

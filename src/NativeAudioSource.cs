@@ -19,7 +19,7 @@ public class NativeAudioSource : IBeatListener
 
 	public NativeAudioSource(AudioSource audioSourcePrefab, MonoBehaviour script, Transform parent) {
 		if (audioSourcePrefab) {
-			var audioSource = UnityEngine.Object.Instantiate(audioSourcePrefab) as AudioSource;
+			var audioSource = UnityEngine.Object.Instantiate(audioSourcePrefab);
 			this.audioSource = audioSource;
 			this.defaultVolume = audioSource.volume;
 			audioSource.volume = (this is NativeSoundSource ? GetGameSoundVolume() : GetGameMusicVolume()) * defaultVolume;

@@ -7,7 +7,7 @@ public class ObjectSpawner : MonoBehaviour {
     public Vector3 localScale;
 
     void Awake() {
-        GameObject spawnedObject = Instantiate(prefabToInstantiate) as GameObject;
+        GameObject spawnedObject = Instantiate(prefabToInstantiate);
         spawnedObject.transform.SetParent(this.transform);
         spawnedObject.transform.localPosition = localPosition;
         spawnedObject.transform.localScale = localScale;

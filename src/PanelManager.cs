@@ -56,7 +56,7 @@ public class PanelManager : MonoBehaviour
     {
         if (!IsInLayer(panel))
         {
-            panel = Instantiate(panel) as MenuPanel;
+            panel = Instantiate(panel);
             panel.transform.SetParent(transform);
             panel.transform.localPosition = Vector3.zero;
             panel.transform.localScale = Vector3.one;

@@ -82,7 +82,7 @@ public class PreGameStoreGUI : MenuPanel
 	{
 		if(PlatformChecker.PlatformType == PlatformTypes.Desktop)
 		{
-			var padding = Instantiate(paddingForTV) as Transform;
+			var padding = Instantiate(paddingForTV);
 			padding.transform.SetParent(storeItemParent);
 			padding.transform.localPosition = Vector3.zero;
 			padding.transform.localScale = Vector3.one;
@@ -110,7 +110,7 @@ public class PreGameStoreGUI : MenuPanel
 
 		if(PlatformChecker.PlatformType == PlatformTypes.Desktop)
 		{
-			var padding = Instantiate(paddingForTV) as Transform;
+			var padding = Instantiate(paddingForTV);
 			padding.transform.SetParent(storeItemParent);
 			padding.transform.localPosition = Vector3.zero;
 			padding.transform.localScale = Vector3.one;
@@ -122,7 +122,7 @@ public class PreGameStoreGUI : MenuPanel
 
 	private PreGameStoreItem CreateItem(PreGameStoreItem itemPrefab, int index)
 	{
-		var item = Instantiate(itemPrefab) as PreGameStoreItem;
+		var item = Instantiate(itemPrefab);
 		item.transform.SetParent(storeItemParent);
 		item.transform.localPosition = Vector3.zero;
 		item.transform.localScale = Vector3.one;

@@ -292,7 +292,7 @@ public class StoreGui : MenuPanel
             return null;
         }
 
-        StoreItem item = Instantiate(itemPrefab) as StoreItem;
+        StoreItem item = Instantiate(itemPrefab);
         item.transform.SetParent(storeItemParent);
         item.transform.localPosition = Vector3.zero;
         item.transform.localScale = Vector3.one;
